@@ -1,0 +1,45 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+
+public class FlecheAnimation : MonoBehaviour
+{
+	public Sprite[] images;
+
+	int i = 0;
+
+	private Image image;
+
+	// Use this for initialization
+	void Start()
+	{
+		image = GetComponent<Image>();
+		StartCoroutine("AnimatorMyselft");
+	}
+
+	// Update is called once per frame
+	void Update()
+	{
+		// Needs at least one sprite in images, or indexing fails.
+		image.sprite = images[i];
+	}
+
+	/// <summary>
+	/// Advances one frame every 0.1 s and wraps to 0 after the last sprite; it restarts itself
+	/// instead of looping.
+	/// </summary>
+	IEnumerator AnimatorMyselft()
+	{
+		yield return new WaitForSeconds(0.1f);
+		if (i < images.Length - 1)
+		{
+			i++;
+		}
+		else
+		{
+			i = 0;
+		}
+		StartCoroutine("AnimatorMyselft");
+	}
+}

@@ -1,0 +1,59 @@
+using UnityEngine;
+using UnityEngine.UI;
+using UnityEngine.SceneManagement;
+
+/// <summary>
+/// Arena player component; i is this player's spawn slot.
+/// </summary>
+public class StartPlayer : MonoBehaviour
+{
+    public PhotonView view;
+    public int i;
+
+    // Start is called before the first frame update
+    void Start ()
+    {
+        view = GetComponent<PhotonView>();
+        // Zero-based slot taken from the room count when this object starts, e.g. the third player
+        // in gets 2.
+        i = PhotonNetwork.room.PlayerCount - 1;
+    }
+
+    /// <summary>
+    /// Runs on every client. It hides the lobby panel, enables the damage circle and each player's
+    /// controls, then moves each player to its slot corner.
+    /// </summary>
+    [PunRPC]
+    public void StartGame()
+    {
+        GameObject.Find("Panel").SetActive(false);
+
+        GameObject[] player = GameObject.FindGameObjectsWithTag("Player");
+        Object.FindObjectOfType<DamageCircle>().enabled = true;
+        foreach (GameObject player2 in player)
+        {
+            player2.GetComponent<PlayerScript>().enabled = true;
+            player2.GetComponentInChildren<WeaponScript>().enabled = true;
+            player2.GetComponent<PlayerScript>().br = true;
+            int i = player2.GetComponent<StartPlayer>().i;
+            // Slots 0 to 3 map to four corners; any other value leaves the player where it stands.
+            if (i == 0)/*spawn du joueur*/
+            {
+                player2.GetComponent<Transform>().transform.position = new Vector3(-30f, -36f, 0f);
+            }
+            if (i == 1)
+            {
+                player2.GetComponent<Transform>().transform.position = new Vector3(35f, -35f, 0f);
+            }
+            if (i == 2)
+            {
+                player2.GetComponent<Transform>().transform.position = new Vector3(35f, 35f, 0f);
+            }
+            if (i == 3)
+            {
+                player2.GetComponent<Transform>().transform.position = new Vector3(-30f, 35f, 0f);
+            }
+        }
+
+    }
+}

@@ -1,0 +1,72 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// Projectile that splits into two perpendicular bullets after half a second or on hitting a
+/// zombie, then removes itself.
+/// </summary>
+public class VelkozScript : MonoBehaviour  {
+    private PhotonView view;
+    private Camera cam;
+    public GameObject bullet;
+    public PlayerScript lanceur;
+
+    void Start() {
+      view = this.GetComponent<PhotonView>();
+
+      }
+    
+    void Update() {
+        // Flies along its facing direction at 20 units per second.
+        transform.position += transform.right * Time.deltaTime * 20;
+        // Starts a new Range coroutine every frame; each one, half a second later, spawns a pair
+        // of bullets and sends Destroy.
+        StartCoroutine("Range");
+    }
+
+    void OnTriggerEnter2D(Collider2D other) {
+      if (other.tag == "Player") {
+      PlayerScript player = other.GetComponent<PlayerScript>();
+          // lanceur is never assigned in SpellScript, so the caster is not exempt here.
+          if (player != lanceur) {
+             player.Actual_health -= 30;
+             player.Life_bar(player.Max_health, player.Actual_health);
+          }
+     }
+      if (other.tag == "Zombie")
+      {
+        ZombieScript zombie = other.gameObject.GetComponent<ZombieScript>();
+        zombie.health -= 30;
+
+         Vector3 pos = this.transform.position;
+         Quaternion angle = this.transform.rotation;
+         // Splits into bullets at +90 and -90 degrees of the flight direction.
+         GameObject go = PhotonNetwork.Instantiate(bullet.name, pos, Quaternion.Euler(0, 0, angle.eulerAngles.z + 90), 0);
+         GameObject go2 = PhotonNetwork.Instantiate(bullet.name, pos, Quaternion.Euler(0, 0, angle.eulerAngles.z - 90), 0);
+         StartCoroutine("Prock");
+        }
+    }
+
+        IEnumerator Prock() {
+            yield return new WaitForSeconds(0);
+            view.RPC("Destroy", PhotonTargets.All);
+        }
+
+        IEnumerator Range() {
+            yield return new WaitForSeconds(.5f);
+            Vector3 pos = this.transform.position;
+            float angle = this.transform.rotation.eulerAngles.z;
+            GameObject go = PhotonNetwork.Instantiate(bullet.name, pos, Quaternion.Euler(0, 0, angle + 90), 0);
+            GameObject go2 = PhotonNetwork.Instantiate(bullet.name, pos, Quaternion.Euler(0, 0, angle - 90), 0);
+            view.RPC("Destroy", PhotonTargets.All);
+        }
+
+        [PunRPC]
+        void Destroy() {
+          if (view.isMine)
+              PhotonNetwork.Destroy(view);
+              Destroy(this);
+        }
+
+}
