@@ -115,7 +115,7 @@ public class Bosslv2 : MonoBehaviour
     pro1.GetComponent<LaserSaMere>().view.RPC("SetZ", PhotonTargets.All, 0);
     GameObject pro2 = PhotonNetwork.Instantiate(laser.name, new Vector3(381f, 241f, 0), Quaternion.Euler(0, 0, 90), 0);
     yield return new WaitForSeconds(0.01f);
-    pro2.GetComponent<LaserSaMere>().view.RPC("SetZ", PhotonTargets.All, -90);
+    pro2.GetComponent<LaserSaMere>().view.RPC("SetZ", PhotonTargets.All, 90);
     GameObject pro3 = PhotonNetwork.Instantiate(laser.name, new Vector3(376f, 237f, 0), Quaternion.Euler(0, 0, -180), 0);
     yield return new WaitForSeconds(0.01f);
     pro3.GetComponent<LaserSaMere>().view.RPC("SetZ", PhotonTargets.All, -180);

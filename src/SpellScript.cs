@@ -136,7 +136,7 @@ public class SpellScript : MonoBehaviour {
              player.fillmana -= 0.6f;
              currentspell = velkoz;
              Vector3 pos = this.transform.position;
-             PhotonNetwork.Instantiate(currentspell.name, pos, Quaternion.Euler(0, 0, angle), 0);
+             PhotonNetwork.Instantiate(currentspell.name, pos, Quaternion.Euler(0, 0, angle), 0).GetComponent<VelkozScript>().lanceur = player;
              spell_sound.PlayOneShot(velkoz_sound);
               }
 
@@ -166,7 +166,7 @@ public class SpellScript : MonoBehaviour {
              Vector3 pos = this.transform.position;
              pos.y += 2;
              GameObject go = PhotonNetwork.Instantiate(currentspell.name, pos, Quaternion.identity, 0);
-       
+             go.GetComponent<tondeuse>().player = player;
              currentspell = boorang;
              pos = this.transform.position;
              GameObject go2 = PhotonNetwork.Instantiate(currentspell.name, pos, Quaternion.Euler(0, 0, angle), 0);
@@ -175,12 +175,12 @@ public class SpellScript : MonoBehaviour {
              player.fillmana -= 0.6f;
              currentspell = velkoz;
              pos = this.transform.position;
-             PhotonNetwork.Instantiate(currentspell.name, pos, Quaternion.Euler(0, 0, angle), 0);
+             PhotonNetwork.Instantiate(currentspell.name, pos, Quaternion.Euler(0, 0, angle), 0).GetComponent<VelkozScript>().lanceur = player;
 
              currentspell = laser;
              pos = this.transform.position;
              pos.y += 1.5f;
-             PhotonNetwork.Instantiate(currentspell.name, pos, Quaternion.Euler(0, 0, angle + 90), 0);
+             PhotonNetwork.Instantiate(currentspell.name, pos, Quaternion.Euler(0, 0, angle + 90), 0).GetComponent<LaserScript>().player = player;
 
              currentspell = tornade;
              pos = this.transform.position;

@@ -28,7 +28,7 @@ public class VelkozScript : MonoBehaviour  {
     void OnTriggerEnter2D(Collider2D other) {
       if (other.tag == "Player") {
       PlayerScript player = other.GetComponent<PlayerScript>();
-          // lanceur is never assigned in SpellScript, so the caster is not exempt here.
+          // The caster, set as lanceur by SpellScript, is exempt.
           if (player != lanceur) {
              player.Actual_health -= 30;
              player.Life_bar(player.Max_health, player.Actual_health);
