@@ -52,9 +52,7 @@ namespace UnityEngine
         /// <summary>Clears every object, coroutine, input and time; scenes and prefabs stay registered.</summary>
         public static void Reset()
         {
-            foreach (var g in Live()) g.destroyed = true;
-            all.RemoveAll(g => g.destroyed);
-            coroutines.Clear();
+            Discard(g => true);
             pendingDestroy.Clear();
             touching.Clear();
             pendingScene = null;
@@ -231,6 +229,18 @@ namespace UnityEngine
             coroutines.RemoveAll(c => c.owner.destroyed);
         }
 
+        /// <summary>Removes live objects at once, with their components and coroutines.</summary>
+        static void Discard(Func<GameObject, bool> which)
+        {
+            foreach (var g in Live().Where(which))
+            {
+                g.destroyed = true;
+                g.components.ForEach(c => c.destroyed = true);
+            }
+            all.RemoveAll(g => g.destroyed);
+            coroutines.RemoveAll(c => c.owner.destroyed);
+        }
+
         static void LoadScene()
         {
             string name = pendingScene;
@@ -240,10 +250,7 @@ namespace UnityEngine
                 Log("Scene '" + name + "' couldn't be loaded because it has not been added to the build settings");
                 return;
             }
-            foreach (var g in Live().Where(g => !g.transform.Root.gameObject.keep)) g.destroyed = true;
-            foreach (var g in all.Where(g => g.destroyed)) g.components.ForEach(c => c.destroyed = true);
-            all.RemoveAll(g => g.destroyed);
-            coroutines.RemoveAll(c => c.owner.destroyed);
+            Discard(g => !g.transform.Root.gameObject.keep);
             int first = all.Count;
             building = true;
             try { build(); }
