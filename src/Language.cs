@@ -16,9 +16,7 @@ public class Language : MonoBehaviour
     {
         if (instance != null)
         {
-            // A reloaded menu brings a second manager; hiding it first keeps GameObject.Find
-            // ("Language_manager") on the kept one until the destroy happens.
-            gameObject.SetActive(false);
+            // A reloaded scene brings a second manager; the first one is kept.
             Destroy(gameObject);
             return;
         }
