@@ -38,14 +38,11 @@ namespace UnityEngine
 
     public class AudioSource : Behaviour
     {
-        public AudioClip clip;
         public float volume = 1;
         public bool isPlaying { get; private set; }
-        /// <summary>The last clip played once over the source.</summary>
-        public AudioClip lastOneShot { get; private set; }
         public void Play() => isPlaying = true;
         public void Stop() => isPlaying = false;
-        public void PlayOneShot(AudioClip shot) => lastOneShot = shot;
+        public void PlayOneShot(AudioClip shot) { }
     }
 
     public abstract class Collider2D : Behaviour
@@ -87,6 +84,5 @@ namespace UnityEngine
     {
         public Collision2D(Collider2D other) { collider = other; }
         public Collider2D collider { get; }
-        public GameObject gameObject => collider.gameObject;
     }
 }
