@@ -45,6 +45,14 @@ public static class Scenes
         return go;
     }
 
+    /// <summary>A networked prefab with a trigger circle of that radius and its script.</summary>
+    static T Networked<T>(string name, float radius, string tag = "Untagged") where T : Component, new()
+    {
+        GameObject go = Networked(name, tag);
+        Circle(go, radius, true);
+        return go.AddComponent<T>();
+    }
+
     static GameObject Bullet(string name, GameObject particle, float speed, float range, bool piercing, bool enemy)
     {
         GameObject go = enemy ? Host.Prefab(name) : Networked(name);
@@ -97,20 +105,14 @@ public static class Scenes
         GameObject enemyBullet = Bullet("EnemyBullet", explosion, 10, 50, false, true);
         Host.Prefab("Echo").AddComponent<Destroy>().destroytime = 0.5f;
 
-        GameObject rotor = Networked("Tondeuse");
-        Circle(rotor, 1.5f, true);
-        rotor.AddComponent<tondeuse>();
         GameObject laserSpell = Networked("Laser");
         Box(laserSpell, 1, 6, true);
         laserSpell.AddComponent<LaserScript>();
-        GameObject velkoz = Networked("Velkoz");
-        Circle(velkoz, 0.5f, true);
-        velkoz.AddComponent<VelkozScript>().bullet = bullet;
-        GameObject boomerang = Networked("Boomerang");
-        Circle(boomerang, 0.5f, true);
-        boomerang.AddComponent<Boomrang>();
-        var spells = new[] { Bullet("Fireball", explosion, 15, 15, false, false), rotor, Bullet("Tornade", explosion, 10, 10, true, false),
-            laserSpell, velkoz, boomerang, Host.Prefab("Bomb") };
+        var velkoz = Networked<VelkozScript>("Velkoz", 0.5f);
+        velkoz.bullet = bullet;
+        var spells = new[] { Bullet("Fireball", explosion, 15, 15, false, false), Networked<tondeuse>("Tondeuse", 1.5f).gameObject,
+            Bullet("Tornade", explosion, 10, 10, true, false), laserSpell, velkoz.gameObject,
+            Networked<Boomrang>("Boomerang", 0.5f).gameObject, Host.Prefab("Bomb") };
         Player("PlayerNb1", "PersoDeBase", spells);
         Player("HeliHat", "Helihat", spells);
         Player("OneEYe", "PlayerOneEye", spells);
@@ -119,9 +121,7 @@ public static class Scenes
         Player("TopHat", "PlayerTopHat", spells);
         Player("Ghost", "PlayerGhost", spells);
 
-        GameObject coin = Networked("Coin");
-        Circle(coin, 0.5f, true);
-        coin.AddComponent<CoinScript>();
+        Networked<CoinScript>("Coin", 0.5f);
         GameObject potion = Networked("HealingPotion");
         Box(potion, 1, 1, true);
         potion.AddComponent<HealingPotion>();
@@ -129,59 +129,44 @@ public static class Scenes
         Box(key, 1, 1, true);
         key.AddComponent<KeyScript>().sp = Blank<Sprite>("Key");
 
-        GameObject zombie = Networked("WombieQuiCour", "Zombie");
-        zombie.AddComponent<Animator>();
-        Circle(zombie, 0.5f, true);
-        zombie.AddComponent<ZombieScript>();
-        GameObject nounours = Networked("Nounours", "Zombie");
-        Circle(nounours, 0.5f, true);
-        nounours.AddComponent<ZombieScript>();
+        Networked<ZombieScript>("WombieQuiCour", 0.5f, "Zombie").gameObject.AddComponent<Animator>();
+        var nounours = Networked<ZombieScript>("Nounours", 0.5f, "Zombie").gameObject;
         nounours.AddComponent<ChangeColorDragiAndNounours>();
 
-        GameObject projectile = Networked("Projectile");
-        Circle(projectile, 0.3f, true);
-        var pr = projectile.AddComponent<Projectille>();
-        pr.speed = 8;
-        pr.i = 3;
-        GameObject squid = Networked("Squid", "Squid");
-        squid.AddComponent<Animator>();
-        Circle(squid, 0.5f, true);
-        var sq = squid.AddComponent<SquidIA>();
-        sq.speed = 4;
-        sq.stoppingDistance = 8;
-        sq.retreatDistance = 4;
-        sq.health = 30;
-        sq.startTimeBtwShots = 2;
-        sq.projectille = projectile;
+        var projectile = Networked<Projectille>("Projectile", 0.3f);
+        projectile.speed = 8;
+        projectile.i = 3;
+        var squid = Networked<SquidIA>("Squid", 0.5f, "Squid");
+        squid.gameObject.AddComponent<Animator>();
+        squid.speed = 4;
+        squid.stoppingDistance = 8;
+        squid.retreatDistance = 4;
+        squid.health = 30;
+        squid.startTimeBtwShots = 2;
+        squid.projectille = projectile.gameObject;
         GameObject tentacle = Networked("SquidTentacle");
         Box(tentacle, 2, 2, true).enabled = false;
         tentacle.AddComponent<SquidTentacle>();
-        GameObject poulpe = Networked("poulpe", "BossLv1");
-        Circle(poulpe, 3, true);
-        var boss = poulpe.AddComponent<Boss>();
+        var boss = Networked<Boss>("poulpe", 3, "BossLv1");
         boss.tentacle = tentacle;
-        boss.squid = squid;
+        boss.squid = squid.gameObject;
         boss.enabled = false;
 
         GameObject laser = Networked("LaserBoss");
         Box(laser, 1, 1, true);
         laser.AddComponent<LaserSaMere>();
-        GameObject robot = Networked("RobotBossLv2", "BossLv2");
-        Circle(robot, 3, true);
-        var b2 = robot.AddComponent<Bosslv2>();
+        var b2 = Networked<Bosslv2>("RobotBossLv2", 3, "BossLv2");
         b2.MainProjectille = enemyBullet;
-        b2.Projectille = projectile;
+        b2.Projectille = projectile.gameObject;
         b2.laser = laser;
         b2.enabled = false;
-        GameObject dragon = Networked("DragonBossLv3", "BossLv3");
-        Circle(dragon, 3, true);
-        var b3 = dragon.AddComponent<BossLv3>();
+        var b3 = Networked<BossLv3>("DragonBossLv3", 3, "BossLv3");
         b3.MainProjectille = enemyBullet;
-        b3.SecondaryProjectille = projectile;
+        b3.SecondaryProjectille = projectile.gameObject;
         b3.nounours = nounours;
         b3.enabled = false;
-        dragon.AddComponent<ChangeColorDragiAndNounours>();
-        dragon.AddComponent<EchoEffect>().echo = Host.FindPrefab("Echo");
+        b3.gameObject.AddComponent<ChangeColorDragiAndNounours>();
+        b3.gameObject.AddComponent<EchoEffect>().echo = Host.FindPrefab("Echo");
 
         GameObject wall = Host.Prefab("Wall");
         wall.tag = "Wall";
