@@ -102,13 +102,12 @@ public static class PhotonNetwork
     /// <summary>Callbacks reach every MonoBehaviour of active objects, on the next frame.</summary>
     internal static void Callback(string name, object arg = null) => queue.Add(() =>
     {
-        foreach (var g in Host.Live().Where(g => g.activeInHierarchy))
-            foreach (var c in g.components.OfType<MonoBehaviour>().ToList())
-            {
-                var m = Host.Message(c.GetType(), name, 1);
-                if (m != null && arg != null) Host.Invoke(m, c, new[] { arg });
-                else if ((m = Host.Message(c.GetType(), name, 0)) != null) Host.Invoke(m, c, null);
-            }
+        foreach (var c in UnityEngine.Object.FindObjectsOfType<MonoBehaviour>())
+        {
+            var m = Host.Message(c.GetType(), name, 1);
+            if (m != null && arg != null) Host.Invoke(m, c, new[] { arg });
+            else if ((m = Host.Message(c.GetType(), name, 0)) != null) Host.Invoke(m, c, null);
+        }
     });
 
     internal static void Dispatch()

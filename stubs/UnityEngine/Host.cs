@@ -156,12 +156,9 @@ namespace UnityEngine
             return value;
         }
 
-        static List<MonoBehaviour> Behaviours() =>
-            Live().Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<MonoBehaviour>().ToList();
-
         static void Each(string message)
         {
-            foreach (var b in Behaviours())
+            foreach (var b in Object.FindObjectsOfType<MonoBehaviour>())
                 if (b.enabled && !b.destroyed && b.gameObject.activeInHierarchy) Send(b, message);
         }
 
@@ -170,7 +167,7 @@ namespace UnityEngine
         {
             Time.now += Time.deltaTime;
             PhotonNetwork.Dispatch();
-            foreach (var b in Behaviours().Where(b => b.enabled && !b.started))
+            foreach (var b in Object.FindObjectsOfType<MonoBehaviour>().Where(b => b.enabled && !b.started))
             {
                 b.started = true;
                 Send(b, "Start");
@@ -279,7 +276,7 @@ namespace UnityEngine
         /// </summary>
         static void Physics()
         {
-            var colliders = Live().Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<Collider2D>()
+            var colliders = Object.FindObjectsOfType<Collider2D>()
                 .Where(c => c.enabled).OrderBy(c => c.Min.x).ToList();
             var now = new HashSet<(Collider2D, Collider2D)>();
             for (int i = 0; i < colliders.Count; i++)
