@@ -185,6 +185,7 @@ public class SKinMerchant : MonoBehaviour
                 GameObject localPlayer = PhotonNetwork.Instantiate("Ghost", new Vector3(-10.78546f, 11.05012f, 0), Quaternion.identity, 0);
                 localPlayer.GetComponent<PlayerScript>().enabled = true;
                 localPlayer.GetComponentInChildren<Camera>().enabled = true;
+                localPlayer.GetComponentInChildren<WeaponScript>().enabled = true;
                 // The same skins array goes to the new player, so ownership survives every swap.
                 localPlayer.GetComponent<PlayerScript>().skins = skins;
                 // Gold is only written into the new player object, then UpdateGold refreshes its
@@ -211,6 +212,7 @@ public class SKinMerchant : MonoBehaviour
                 GameObject localPlayer = PhotonNetwork.Instantiate("HeliHat", new Vector3(-10.78546f, 11.05012f, 0), Quaternion.identity, 0);
                 localPlayer.GetComponent<PlayerScript>().enabled = true;
                 localPlayer.GetComponentInChildren<Camera>().enabled = true;
+                localPlayer.GetComponentInChildren<WeaponScript>().enabled = true;
                 localPlayer.GetComponent<PlayerScript>().skins = skins;
                 localPlayer.GetComponent<PlayerScript>().gold_amount = gold;
                 localPlayer.GetComponent<PlayerScript>().UpdateGold();
@@ -234,6 +236,7 @@ public class SKinMerchant : MonoBehaviour
                 GameObject localPlayer = PhotonNetwork.Instantiate("OneEYe", new Vector3(-10.78546f, 11.05012f, 0), Quaternion.identity, 0);
                 localPlayer.GetComponent<PlayerScript>().enabled = true;
                 localPlayer.GetComponentInChildren<Camera>().enabled = true;
+                localPlayer.GetComponentInChildren<WeaponScript>().enabled = true;
                 localPlayer.GetComponent<PlayerScript>().skins = skins;
                 localPlayer.GetComponent<PlayerScript>().gold_amount = gold;
                 localPlayer.GetComponent<PlayerScript>().UpdateGold();
@@ -256,6 +259,7 @@ public class SKinMerchant : MonoBehaviour
                 GameObject localPlayer = PhotonNetwork.Instantiate("PlayerShip", new Vector3(-10.78546f, 11.05012f, 0), Quaternion.identity, 0);
                 localPlayer.GetComponent<PlayerScript>().enabled = true;
                 localPlayer.GetComponentInChildren<Camera>().enabled = true;
+                localPlayer.GetComponentInChildren<WeaponScript>().enabled = true;
                 localPlayer.GetComponent<PlayerScript>().skins = skins;
                 localPlayer.GetComponent<PlayerScript>().gold_amount = gold;
                 localPlayer.GetComponent<PlayerScript>().UpdateGold();
@@ -278,6 +282,7 @@ public class SKinMerchant : MonoBehaviour
                 GameObject localPlayer = PhotonNetwork.Instantiate("PlayerSquid", new Vector3(-10.78546f, 11.05012f, 0), Quaternion.identity, 0);
                 localPlayer.GetComponent<PlayerScript>().enabled = true;
                 localPlayer.GetComponentInChildren<Camera>().enabled = true;
+                localPlayer.GetComponentInChildren<WeaponScript>().enabled = true;
                 localPlayer.GetComponent<PlayerScript>().skins = skins;
                 localPlayer.GetComponent<PlayerScript>().gold_amount = gold;
                 localPlayer.GetComponent<PlayerScript>().UpdateGold();
@@ -300,6 +305,7 @@ public class SKinMerchant : MonoBehaviour
                 GameObject localPlayer = PhotonNetwork.Instantiate("TopHat", new Vector3(-10.78546f, 11.05012f, 0), Quaternion.identity, 0);
                 localPlayer.GetComponent<PlayerScript>().enabled = true;
                 localPlayer.GetComponentInChildren<Camera>().enabled = true;
+                localPlayer.GetComponentInChildren<WeaponScript>().enabled = true;
                 localPlayer.GetComponent<PlayerScript>().skins = skins;
                 localPlayer.GetComponent<PlayerScript>().gold_amount = gold;
                 localPlayer.GetComponent<PlayerScript>().UpdateGold();
@@ -318,6 +324,7 @@ public class SKinMerchant : MonoBehaviour
             GameObject localPlayer = PhotonNetwork.Instantiate("PlayerNb1", new Vector3(-10.78546f, 11.05012f, 0), Quaternion.identity, 0);
             localPlayer.GetComponent<PlayerScript>().enabled = true;
             localPlayer.GetComponentInChildren<Camera>().enabled = true;
+                localPlayer.GetComponentInChildren<WeaponScript>().enabled = true;
             localPlayer.GetComponent<PlayerScript>().skins = skins;
             localPlayer.GetComponent<PlayerScript>().gold_amount = gold;
             localPlayer.GetComponent<PlayerScript>().UpdateGold();

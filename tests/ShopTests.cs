@@ -26,6 +26,8 @@ public class ShopTests : Play
         Do("click Button_HeliHat", "wait 0.02");
         Assert.Equal("HeliHat(Clone)", Me.name);
         Assert.Equal("50", Me.gold_text.text);
+        Do("mouse 1 -50", "press Mouse0", "wait 0.2", "release Mouse0");
+        Assert.Contains(Object.FindObjectsOfType<BulletScript>(), b => b.lanceur == Me);
         Enter(50);
         Assert.Equal("Unlocked", TextOf("PriceHelihat"));
         Do("click Button_quit");
