@@ -58,7 +58,7 @@ public static class Program
                 break;
             case "mouse": Input.mousePosition = new Vector3(Number(w[1]), Number(w[2]), 0); break;
             case "wait": Host.Run(Number(w[1])); break;
-            case "join": Photon.LocalServer.Join(PhotonNetwork.room.Name, w[1]); break;
+            case "join": Photon.LocalServer.Join(w.Length > 2 ? w[2] : PhotonNetwork.room.Name, w[1]); break;
             case "leave": Photon.LocalServer.Leave(PhotonNetwork.room, PhotonNetwork.otherPlayers.First(x => x.NickName == w[1])); break;
             case "room": Photon.LocalServer.CreateRoom(w[1], 4, true, w[2]); break;
             default: Console.WriteLine("unknown command: " + line); break;

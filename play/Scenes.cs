@@ -261,6 +261,8 @@ public static class Scenes
         var hub = manager.AddComponent<Hub>();
         hub.PlayerPrefab = Host.FindPrefab("PlayerNb1");
         hub.txtReady = Label("TxtReady", "");
+        Text timer = Label("Timer", "");
+        timer.gameObject.AddComponent<TimerRe>().timerText = timer;
         hub.Hub_level1_1 = Make("Hub_level1_1", active: false);
         hub.Hub_level1_2 = Make("Hub_level1_2");
         hub.Hub_level1_3 = Make("Hub_level1_3", active: false);

@@ -48,8 +48,7 @@ public class LobbyTests : Play
     [Fact]
     public void JoiningAFullRoomFails()
     {
-        Do("room full Bob", "wait 0.1");
-        foreach (string p in new[] { "A", "B", "C" }) Photon.LocalServer.Join("full", p);
+        Do("room full Bob", "join A full", "join B full", "join C full", "wait 0.1");
         Do("type RoomName full", "click OnPressButtonValider", "wait 0.1");
         Assert.Equal("Status : Echec", TextOf("Status"));
         Assert.Null(PhotonNetwork.room);

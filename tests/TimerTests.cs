@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
 public class TimerTests : Play
@@ -7,9 +6,8 @@ public class TimerTests : Play
     [Fact]
     public void J18_CountdownThenBossAppeared()
     {
-        // No scene holds TimerRe, so it goes on an object made here.
-        var timer = new GameObject("Timer").AddComponent<TimerRe>();
-        timer.timerText = new GameObject("TimerText").AddComponent<Text>();
+        Solo();
+        var timer = GameObject.Find("Timer").GetComponent<TimerRe>();
         Do("wait 0.1");
         Assert.Equal("2:0", timer.timerText.text);
         Do("wait 60");
