@@ -81,7 +81,7 @@ public class BulletScript : MonoBehaviour
         {
           Vector3 pos = transform.position;
           Quaternion qua = transform.rotation;
-          PhotonNetwork.Instantiate(particle.name, pos, qua, 0);
+          if (view.isMine) { PhotonNetwork.Instantiate(particle.name, pos, qua, 0); }
           view.RPC("Destroy", PhotonTargets.All);
         }
       }
@@ -92,7 +92,7 @@ public class BulletScript : MonoBehaviour
         {
           Vector3 pos = transform.position;
           Quaternion qua = transform.rotation;
-          PhotonNetwork.Instantiate(particle.name, pos, qua, 0);
+          if (view.isMine) { PhotonNetwork.Instantiate(particle.name, pos, qua, 0); }
           view.RPC("Destroy", PhotonTargets.All);
         }
       }
@@ -103,7 +103,7 @@ public class BulletScript : MonoBehaviour
         {
           Vector3 pos = transform.position;
           Quaternion qua = transform.rotation;
-          PhotonNetwork.Instantiate(particle.name, pos, qua, 0);
+          if (view.isMine) { PhotonNetwork.Instantiate(particle.name, pos, qua, 0); }
           view.RPC("Destroy", PhotonTargets.All);
         }
       }
@@ -114,7 +114,7 @@ public class BulletScript : MonoBehaviour
         {
           Vector3 pos = transform.position;
           Quaternion qua = transform.rotation;
-          PhotonNetwork.Instantiate(particle.name, pos, qua, 0);
+          if (view.isMine) { PhotonNetwork.Instantiate(particle.name, pos, qua, 0); }
           view.RPC("Destroy", PhotonTargets.All);
         }
       }
@@ -125,7 +125,7 @@ public class BulletScript : MonoBehaviour
         {
           Vector3 pos = transform.position;
           Quaternion qua = transform.rotation;
-          PhotonNetwork.Instantiate(particle.name, pos, qua, 0);
+          if (view.isMine) { PhotonNetwork.Instantiate(particle.name, pos, qua, 0); }
           view.RPC("Destroy", PhotonTargets.All);
         }
       }

@@ -40,12 +40,11 @@ public class ChestScript : MonoBehaviour
             {
                 GetComponent<BoxCollider2D>().enabled = false;
                 anim.SetFloat("opened", 1);
-                StartCoroutine("SpawnObjectCorotine");
+                // Only the master drops the loot, so it appears once for the room.
+                if (PhotonNetwork.isMasterClient) { StartCoroutine("SpawnObjectCorotine"); }
                 StartCoroutine("DestroyCorotine");
+                oppened = true;
             }
-            // Set even for non-player triggers, so any first contact uses up the chest without
-            // opening it.
-            oppened = true;
         }
 
     }

@@ -188,11 +188,11 @@ public class Hub : MonoBehaviour
 
 
     /// <summary>
-    /// i counts colliders inside the ready zone, not distinct players, so any collider entering
-    /// raises it.
+    /// i counts the players inside the ready zone; other colliders are ignored.
     /// </summary>
     void OnTriggerEnter2D(Collider2D collider)
     {
+        if (collider.tag != "Player") { return; }
         i++;
         if (InHub == true)
         {
@@ -208,6 +208,7 @@ public class Hub : MonoBehaviour
 
     void OnTriggerExit2D(Collider2D collider)
     {
+        if (collider.tag != "Player") { return; }
         i--;
         if (InHub == true)
         {
@@ -257,7 +258,8 @@ public class Hub : MonoBehaviour
         //Spawn certains mobs
 
 
-        StartCoroutine("Timer");
+        // Only the master runs the countdown, so waves and the boss spawn once for the room.
+        if (PhotonNetwork.isMasterClient) { StartCoroutine("Timer"); }
 
     }
 
@@ -295,7 +297,8 @@ public class Hub : MonoBehaviour
             // Example: 75 gives "1" and "15"; seconds are not zero-padded, so 65 shows as 1:5.
             string minutes = ((int)currentTime / 60).ToString();
             string seconds = ((int)currentTime % 60).ToString();
-            foreach (GameObject p in players)
+            // Found again each second: a player who left meanwhile is gone.
+            foreach (GameObject p in GameObject.FindGameObjectsWithTag("Player"))
             {
                 p.GetComponent<PlayerScript>().view.RPC("UpdateTime", PhotonTargets.Others, currentTime);
             }
@@ -404,8 +407,9 @@ public class Hub : MonoBehaviour
         string minutes = ((int)currentTime / 60).ToString();
         string seconds = ((int)currentTime % 60).ToString();
 
-        // This always shows English text, whatever the language setting.
-        txtReady.text = "Survive\n" + minutes + ":" + seconds;
+        int lc = GameObject.Find("Language_manager").GetComponent<Language>().lc;
+        if (lc == 0) { txtReady.text = "Survis\n" + minutes + ":" + seconds; }
+        if (lc == 1) { txtReady.text = "Survive\n" + minutes + ":" + seconds; }
     }
 
     /// <summary>

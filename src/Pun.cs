@@ -59,23 +59,22 @@ public class Pun : MonoBehaviour
     void OnJoinedRoom()
     {
         txtPhoton.text = "Status : Dans la room : " + PhotonNetwork.room.Name;
-        // The scene is picked by substring of the typed name. The checks are independent, so a
-        // name matching several keywords calls LoadLevel several times. The default "Myroom"
-        // contains "room" and loads Hub.
+        // The scene is picked by substring of the typed name; the first keyword that matches wins,
+        // so one LoadLevel is called. The default "Myroom" contains "room" and loads Hub.
         if (roomname.text.Contains("boom"))
         {
             Debug.Log("test");
             PhotonNetwork.LoadLevel("Boomberman");
         }
-        if (roomname.text.Contains("tron"))
+        else if (roomname.text.Contains("tron"))
         {
             PhotonNetwork.LoadLevel("Tron");
         }
-        if (roomname.text.Contains("pvp"))
+        else if (roomname.text.Contains("pvp"))
         {
             PhotonNetwork.LoadLevel("Arena_Pvp");
         }
-        if(roomname.text.Contains("story") || roomname.text.Contains("room"))
+        else if(roomname.text.Contains("story") || roomname.text.Contains("room"))
         {
             PhotonNetwork.LoadLevel("Hub");
         }

@@ -171,10 +171,10 @@ public class SKinMerchant : MonoBehaviour
     {
         if (player.GetComponent<PlayerScript>().view.isMine)
         {
-            // e.g. with 120 gold, buying spends 50 and leaves 70.
-            if (!skins[6] && gold >= 50)
+            // e.g. with 5200 gold, buying spends 5000 and leaves 200.
+            if (!skins[6] && gold >= 5000)
             {
-                gold -= 50;
+                gold -= 5000;
                 skins[6] = true;
             }
             // Also true for a skin already owned, so re-selecting it swaps without charging. With
@@ -224,10 +224,10 @@ public class SKinMerchant : MonoBehaviour
     {
         if(player.GetComponent<PlayerScript>().view.isMine)
         {
-            // The check is >=, so exactly 250 gold is enough and leaves 0.
-            if(!skins[2] && gold >= 250)
+            // The check is >=, so exactly 200 gold is enough and leaves 0.
+            if(!skins[2] && gold >= 200)
             {
-                gold -= 250;
+                gold -= 200;
                 skins[2] = true;
             }
             if (skins[2])
@@ -248,9 +248,9 @@ public class SKinMerchant : MonoBehaviour
     {
         if (player.GetComponent<PlayerScript>().view.isMine)
         {
-            if (!skins[3] && gold >= 300)
+            if (!skins[3] && gold >= 250)
             {
-                gold -= 300;
+                gold -= 250;
                 skins[3] = true;
             }
             if (skins[3])
@@ -271,9 +271,9 @@ public class SKinMerchant : MonoBehaviour
     {
         if (player.GetComponent<PlayerScript>().view.isMine)
         {
-            if (!skins[4] && gold >= 350)
+            if (!skins[4] && gold >= 300)
             {
-                gold -= 350;
+                gold -= 300;
                 skins[4] = true;
             }
             if (skins[4])
@@ -294,9 +294,9 @@ public class SKinMerchant : MonoBehaviour
     {
         if (player.GetComponent<PlayerScript>().view.isMine)
         {
-            if (!skins[5] && gold >= 400)
+            if (!skins[5] && gold >= 350)
             {
-                gold -= 400;
+                gold -= 350;
                 skins[5] = true;
             }
             if (skins[5])

@@ -158,9 +158,8 @@ public class SpellScript : MonoBehaviour {
                 }
 
 
-             // Casts every other skin's spell at once with no mana check; only the velkoz step
-             // costs 0.6, so mana can go negative.
-             if (name == "PlayerGhost (UnityEngine.AnimatorController)" && Input.GetMouseButton(1) ) {
+             // Casts every other skin's spell at once; only the velkoz step costs 0.6.
+             if (name == "PlayerGhost (UnityEngine.AnimatorController)" && Input.GetMouseButton(1) && player.fillmana > 0.6f) {
 
              currentspell = tondeuse;
              Vector3 pos = this.transform.position;

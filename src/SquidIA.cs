@@ -13,6 +13,7 @@ public class SquidIA : MonoBehaviour
     public float retreatDistance;
     public int health;
     private bool Drop;
+    private bool dead;
     private PhotonView view;
     private Transform target;
     private Animator anim;
@@ -46,8 +47,8 @@ public class SquidIA : MonoBehaviour
             // Negative step makes MoveTowards move away from the target.
             transform.position = Vector2.MoveTowards(transform.position, target.position, -speed * Time.deltaTime);
         }
-        // Fires every startTimeBtwShots seconds; the first shot waits one full interval.
-        if (timeBtwShots <= 0)
+        // The owner fires every startTimeBtwShots seconds; the first shot waits one full interval.
+        if (timeBtwShots <= 0 && view.isMine)
         {
             PhotonNetwork.Instantiate(projectille.name, transform.position, Quaternion.identity, 0);
             timeBtwShots = startTimeBtwShots;
@@ -57,17 +58,11 @@ public class SquidIA : MonoBehaviour
             timeBtwShots -= Time.deltaTime;
         }
 
-        // Sends MortRPC to all clients every frame while health is at or below zero, until the
-        // object is destroyed.
-        if (health <= 0)
+        // The owner sends MortRPC to all clients once, when health reaches zero.
+        if (health <= 0 && view.isMine && !dead)
         {
+            dead = true;
             view.RPC("MortRPC", PhotonTargets.All);
-        }
-        else
-        {
-            // This runs after the distance branches, so a living squid gets a second approach step
-            // each frame.
-            transform.position = Vector2.MoveTowards(transform.position, target.position, speed * Time.deltaTime);
         }
     }
 
@@ -94,7 +89,10 @@ public class SquidIA : MonoBehaviour
             }
         }
         Drop = true;
-        PhotonNetwork.Destroy(gameObject);
+        if (view.isMine)
+        {
+            PhotonNetwork.Destroy(gameObject);
+        }
         PlayerScript TargetPlayerScript = target.GetComponent<PlayerScript>();
 
     }

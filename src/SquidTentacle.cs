@@ -21,7 +21,8 @@ public class SquidTentacle : MonoBehaviour {
         // Collider stays off for the first second so players have a warning window before damage.
         view.GetComponent<Collider2D>().enabled = true;
         yield return new WaitForSeconds(1);
-        view.RPC("Destroy", PhotonTargets.All);
+        if (view.isMine)
+            view.RPC("Destroy", PhotonTargets.All);
     }
 
     void OnTriggerEnter2D(Collider2D other) {

@@ -10,13 +10,13 @@ public class StartPlayer : MonoBehaviour
     public PhotonView view;
     public int i;
 
-    // Start is called before the first frame update
-    void Start ()
+    // Awake runs on every copy, also those whose StartPlayer stays disabled
+    void Awake ()
     {
         view = GetComponent<PhotonView>();
-        // Zero-based slot taken from the room count when this object starts, e.g. the third player
-        // in gets 2.
-        i = PhotonNetwork.room.PlayerCount - 1;
+        // Zero-based slot taken from the owner's actor number, e.g. the third player in gets 2 on
+        // every client.
+        i = view.owner.ID - 1;
     }
 
     /// <summary>

@@ -4,8 +4,8 @@ using UnityEngine;
 
 
 /// <summary>
-/// Light-cycle player: always moves toward the cursor and, once in game, drops a wall piece on
-/// every client each physics step.
+/// Light-cycle player: the owner's cycle always moves toward the cursor and, once in game, drops a
+/// wall piece on every client each physics step.
 /// </summary>
 public class TronPlayerScript : MonoBehaviour
 {
@@ -19,9 +19,9 @@ public class TronPlayerScript : MonoBehaviour
  
     void Start()
     {
-        // Index taken from the room size at spawn, so the nth joiner gets n-1; it picks the start
-        // corner and wall colour.
-        i = PhotonNetwork.room.PlayerCount - 1;
+        // Index taken from the owner's actor number, so the nth joiner's cycle gets n-1 on every
+        // client; it picks the start corner and wall colour.
+        i = GetComponent<PhotonView>().owner.ID - 1;
         Debug.Log(i);
         view = GetComponent<PhotonView>();
     }
@@ -29,6 +29,8 @@ public class TronPlayerScript : MonoBehaviour
 
     void FixedUpdate()
     {
+        // Only the owner steers its cycle and lays its wall.
+        if (!view.isMine) { return; }
         Animator anim = GetComponent<Animator>();
         float x = Input.GetAxis("Horizontal");
         float y = Input.GetAxis("Vertical");

@@ -14,15 +14,13 @@ public class VelkozScript : MonoBehaviour  {
 
     void Start() {
       view = this.GetComponent<PhotonView>();
-
+      // One Range coroutine: half a second later it spawns a pair of bullets and sends Destroy.
+      StartCoroutine("Range");
       }
     
     void Update() {
         // Flies along its facing direction at 20 units per second.
         transform.position += transform.right * Time.deltaTime * 20;
-        // Starts a new Range coroutine every frame; each one, half a second later, spawns a pair
-        // of bullets and sends Destroy.
-        StartCoroutine("Range");
     }
 
     void OnTriggerEnter2D(Collider2D other) {
@@ -41,9 +39,11 @@ public class VelkozScript : MonoBehaviour  {
 
          Vector3 pos = this.transform.position;
          Quaternion angle = this.transform.rotation;
-         // Splits into bullets at +90 and -90 degrees of the flight direction.
+         // Splits into bullets at +90 and -90 degrees of the flight direction, on the owner only.
+         if (view.isMine) {
          GameObject go = PhotonNetwork.Instantiate(bullet.name, pos, Quaternion.Euler(0, 0, angle.eulerAngles.z + 90), 0);
          GameObject go2 = PhotonNetwork.Instantiate(bullet.name, pos, Quaternion.Euler(0, 0, angle.eulerAngles.z - 90), 0);
+         }
          StartCoroutine("Prock");
         }
     }
@@ -57,8 +57,10 @@ public class VelkozScript : MonoBehaviour  {
             yield return new WaitForSeconds(.5f);
             Vector3 pos = this.transform.position;
             float angle = this.transform.rotation.eulerAngles.z;
+            if (view.isMine) {
             GameObject go = PhotonNetwork.Instantiate(bullet.name, pos, Quaternion.Euler(0, 0, angle + 90), 0);
             GameObject go2 = PhotonNetwork.Instantiate(bullet.name, pos, Quaternion.Euler(0, 0, angle - 90), 0);
+            }
             view.RPC("Destroy", PhotonTargets.All);
         }
 

@@ -33,7 +33,7 @@ public class WeaponScript : MonoBehaviour {
             Vector3 mousePos = Input.mousePosition;
             mousePos.z = 20;
             Vector3 objectPos = cam.ScreenToWorldPoint(mousePos);
-            float AngleRad = Mathf.Atan2(objectPos.y - transform.localPosition.y, objectPos.x - transform.localPosition.x);
+            float AngleRad = Mathf.Atan2(objectPos.y - transform.position.y, objectPos.x - transform.position.x);
             float angle = (180 / Mathf.PI) * AngleRad;
             // Local offsets mirrored in x so the weapon sits on the side the player is aiming at.
             Vector3 flip = new Vector3(0.0417f, 0.1277f, 0);

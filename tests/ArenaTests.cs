@@ -100,6 +100,18 @@ public class ArenaTests : Play
     }
 
     [Theory]
+    [InlineData("mypvp", "PlayerNb1", "(-30.00, -36.00, 0.00) (35.00, 35.00, 0.00)")]
+    [InlineData("mytron", "TronCycle", "(-48.00, -30.00, 0.00) (-40.00, -8.00, 0.00)")]
+    public void CopiesOfOtherPlayersTakeTheirOwnersCornerAndStayTheirs(string room, string prefab, string corners)
+    {
+        Enter(room, 0, 1);
+        Photon.LocalServer.Join(room, "P2");
+        var copies = new[] { CopyOf("P0", prefab, Vector3.zero), CopyOf("P2", prefab, Vector3.zero) };
+        Do("wait 0.1", "click OnPressButtonStart", "mouse 100 100", "wait 1.5");
+        Assert.Equal(corners, string.Join(" ", copies.Select(c => c.transform.position)));
+    }
+
+    [Theory]
     [InlineData("mypvp", 1, "(35.00, -35.00, 0.00)")]
     [InlineData("mypvp", 2, "(35.00, 35.00, 0.00)")]
     [InlineData("mypvp", 3, "(-30.00, 35.00, 0.00)")]

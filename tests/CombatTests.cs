@@ -14,7 +14,7 @@ public class CombatTests : Play
     {
         Solo();
         var w = Me.GetComponentInChildren<WeaponScript>().GetComponent<SpriteRenderer>();
-        Do("mouse -50 0", "wait 0.02");
+        Do("mouse -50 11.2", "wait 0.02");
         Assert.True(w.flipY);
         Assert.Equal(180, w.transform.rotation.eulerAngles.z, 0);
         Do("mouse 1 -50", "press Mouse0", "wait 0.02");
@@ -27,7 +27,7 @@ public class CombatTests : Play
         Assert.Equal(0, N("Bullet"));
         var z = Spawn<ZombieScript>("WombieQuiCour", -10.6f, 20);
         z.speed = 0;
-        Do("mouse 1 50", "press Mouse0", "wait 0.02", "release Mouse0", "wait 0.5");
+        Do("mouse -10.7 50", "press Mouse0", "wait 0.02", "release Mouse0", "wait 0.5");
         Assert.Equal(20, z.health);
         Assert.Equal(0, N("Bullet"));
         Assert.Equal(1, N("Explosion"));
@@ -44,7 +44,7 @@ public class CombatTests : Play
     [InlineData("OneEYe", 0, 0, 0, 1, 0, 0)]
     [InlineData("PlayerSquid", 0, 0, 0, 0, 1, 0)]
     [InlineData("TopHat", 0, 0, 0, 0, 0, 1)]
-    [InlineData("Ghost", 0, 2, 6, 2, 2, 2)]
+    [InlineData("Ghost", 0, 1, 3, 1, 1, 1)]
     public void J11_SpellBySkinOnRightButton(string skin, params int[] n)
     {
         Solo();
@@ -54,8 +54,7 @@ public class CombatTests : Play
         Do("wait 0.02", "mouse 0 10", "press Mouse1", "wait 0.04", "release Mouse1");
         string[] spells = { "Fireball", "Tondeuse", "Tornade", "Laser", "Velkoz", "Boomerang" };
         Assert.Equal(n, spells.Select(N));
-        float left = skin == "Ghost" ? -0.2f : 0.4f;
-        Assert.InRange(p.fillmana, left, left + 0.01f);
+        Assert.InRange(p.fillmana, 0.4f, 0.41f);
         Do("axis -1 0", "wait 0.3", "axis 0 0");
         foreach (var r in Object.FindObjectsOfType<tondeuse>())
             Assert.True(Vector3.Distance(r.transform.position, p.transform.position + new Vector3(0, 2, 0)) < 0.01f);
@@ -85,6 +84,17 @@ public class CombatTests : Play
         Assert.Equal(0, N("Echo"));
         Do("wait 0.9");
         Assert.Equal(1, N("Echo"));
+    }
+
+    [Fact]
+    public void VelkozOfAnotherClientSplitsOnlyThere()
+    {
+        JoinBobsRoom("story");
+        Spawn<ZombieScript>("WombieQuiCour", 0, 100).speed = 0;
+        CopyOf("Bob", "Velkoz", new Vector3(-5, 100, 0));
+        CopyOf("Bob", "Velkoz", new Vector3(-5, 50, 0));
+        Do("wait 0.6");
+        Assert.Equal(0, N("Bullet"));
     }
 
     [Theory]

@@ -51,6 +51,21 @@ public class EnemyTests : Play
     }
 
     [Fact]
+    public void SquidOfAnotherClientNeitherShootsNorDiesHere()
+    {
+        JoinBobsRoom("story");
+        var s = CopyOf("Bob", "Squid", Me.transform.position + new Vector3(0, -6, 0)).GetComponent<SquidIA>();
+        Do("wait 2.1");
+        Assert.Null(GameObject.Find("Projectile(Clone)"));
+        s.health = 0;
+        Do("wait 0.1");
+        Assert.Equal(0f, s.GetComponent<Animator>().GetFloat("mort"));
+        s.GetComponent<PhotonView>().RPC("MortRPC", PhotonTargets.All);
+        Do("wait 1.1");
+        Assert.False(Logged("Failed to 'network-remove'"));
+    }
+
+    [Fact]
     public void J14_EnemiesChaseHurtShootAndDrop()
     {
         Solo();
@@ -66,9 +81,9 @@ public class EnemyTests : Play
         Assert.Equal(1, Drops);
 
         p.Actual_health = 100;
-        GameObject s = Spawn("Squid", 0, -15);
+        GameObject s = Spawn("Squid", 0, -2);
         Do("wait 2.1");
-        Assert.InRange(Vector2.Distance(s.transform.position, p.transform.position), 3.5f, 4f);
+        Assert.InRange(Vector2.Distance(s.transform.position, p.transform.position), 4f, 4.1f);
         Assert.NotNull(GameObject.Find("Projectile(Clone)"));
         Do("wait 0.5");
         Assert.Equal(80f, p.Actual_health);

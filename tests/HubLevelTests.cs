@@ -77,17 +77,31 @@ public class HubLevelTests : Play
     }
 
     [Fact]
-    public void ReadyCountAboveRoomSizeDoesNotStart()
+    public void ReadyZoneCountsPlayersOnlyAndOnlyTheMasterRunsLevel1()
+    {
+        JoinBobsRoom("story");
+        Walk(1, "1");
+        PhotonNetwork.Instantiate("Coin", new Vector3(1, 12, 0), Quaternion.identity, 0);
+        Do("wait 0.1");
+        Assert.Equal("[1/2]", TextOf("TxtReady"));
+        CopyOf("Bob", "PlayerNb1", new Vector3(0, 11, 0));
+        Do("wait 1.1");
+        Assert.Equal(175f, Me.transform.position.y);
+        Assert.Equal(0, Count("Zombie"));
+    }
+
+    [Fact]
+    public void Level1GoesOnWhenAPlayerLeavesDuringTheCountdown()
     {
         Lobby();
         Do("join Bob", "wait 0.1");
-        Walk(1, "1");
-        Do("leave Bob", "wait 0.1");
-        Assert.Equal("[1/1]", TextOf("TxtReady"));
-        PhotonNetwork.Instantiate("Coin", new Vector3(1, 12, 0), Quaternion.identity, 0);
-        Do("wait 0.1");
-        Assert.Equal("[2/1]", TextOf("TxtReady"));
-        Assert.False(H.Audiolv1.isPlaying);
+        GameObject bob = CopyOf("Bob", "PlayerNb1", new Vector3(0, 11, 0));
+        Level1();
+        Object.Destroy(bob);
+        Do("leave Bob");
+        H.currentTime = 1;
+        Do("wait 1.1");
+        Assert.Equal(1, Count("BossLv1"));
     }
 
     [Theory]

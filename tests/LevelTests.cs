@@ -96,15 +96,17 @@ public class LevelTests : Play
         }
     }
 
-    [Fact]
-    public void ChestUsedUpByFirstNonPlayerContact()
+    [Theory]
+    [InlineData(true, 1)]
+    [InlineData(false, 0)]
+    public void ChestOpensForThePlayerAfterOtherContactsAndDropsOnTheMasterOnly(bool master, int keys)
     {
-        Solo();
+        if (master) Solo(); else JoinBobsRoom("story");
         PhotonNetwork.Instantiate("Coin", new Vector3(270, 91, 0), Quaternion.identity, 0);
         Do("wait 0.1");
         Me.transform.position = new Vector3(270, 91, 0);
         Do("wait 1.5");
-        Assert.Empty(All("Key"));
-        Assert.NotNull(GameObject.Find("Chest"));
+        Assert.Equal(keys, All("Key").Length);
+        Assert.Null(GameObject.Find("Chest")?.GetComponent<ChestScript>());
     }
 }

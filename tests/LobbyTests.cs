@@ -37,6 +37,7 @@ public class LobbyTests : Play
     [InlineData("tron", "Tron")]
     [InlineData("pvp", "Arena_Pvp")]
     [InlineData("story", "Hub")]
+    [InlineData("tronroom", "Tron")]
     [InlineData("abc", "Menu-Multiplayer")]
     public void RoomNamePicksTheScene(string room, string scene)
     {

@@ -21,7 +21,7 @@ public class ShopTests : Play
         Assert.Equal("Unlocked 150 G 200 G 250 G 300 G 350 G 5000 G", string.Join(" ",
             new[] { "Normal", "Helihat", "OneEye", "Ship", "Squid", "TopHat", "Ghost" }.Select(s => TextOf("Price" + s))));
         var old = Me;
-        Do("click Button_OneEye", "wait 0.02");
+        Do("click Button_Ghost", "wait 0.02");
         Assert.Same(old, Me);
         Do("click Button_HeliHat", "wait 0.02");
         Assert.Equal("HeliHat(Clone)", Me.name);
@@ -47,16 +47,19 @@ public class ShopTests : Play
     }
 
     [Theory]
-    [InlineData(250, false, 0)]
-    [InlineData(300, true, 300)]
-    public void SkinMerchant_BuysAtExactPriceAndReselectsOwnedForFree(int gold, bool owned, int left)
+    [InlineData("OneEye", "OneEYe", 2, 200, false, 0)]
+    [InlineData("Ship", "PlayerShip", 3, 250, false, 0)]
+    [InlineData("Squid", "PlayerSquid", 4, 300, false, 0)]
+    [InlineData("TopHat", "TopHat", 5, 350, false, 0)]
+    [InlineData("OneEye", "OneEYe", 2, 300, true, 300)]
+    public void SkinMerchant_BuysAtExactPriceAndReselectsOwnedForFree(string button, string prefab, int skin, int gold, bool owned, int left)
     {
         Solo();
-        Me.skins[2] = owned;
+        Me.skins[skin] = owned;
         Enter(gold);
-        Do("click Button_OneEye", "wait 0.02");
-        Assert.Equal("OneEYe(Clone)", Me.name);
+        Do("click Button_" + button, "wait 0.02");
+        Assert.Equal(prefab + "(Clone)", Me.name);
         Assert.Equal(left, Me.gold_amount);
-        Assert.True(Me.skins[2]);
+        Assert.True(Me.skins[skin]);
     }
 }

@@ -2,6 +2,7 @@
 // rooms. Other clients are players a start or a test adds here.
 using System.Collections.Generic;
 using System.Linq;
+using UnityEngine;
 
 namespace Photon
 {
@@ -33,9 +34,14 @@ namespace Photon
 
         internal static void Enter(Room r, PhotonPlayer p)
         {
+            p.ID = ++r.actors;
             r.players.Add(p);
             r.master = r.master ?? p;
         }
+
+        /// <summary>Another client's networked object as it reaches this client: a copy that player owns.</summary>
+        public static GameObject Instantiate(PhotonPlayer owner, string prefabName, Vector3 position, Quaternion rotation) =>
+            PhotonNetwork.Instantiate(owner, prefabName, position, rotation);
 
         /// <summary>A client leaves: the next one becomes master, and an empty room is removed.</summary>
         public static void Leave(Room r, PhotonPlayer p)

@@ -16,6 +16,8 @@ public class PunRPC : Attribute { }
 public class PhotonPlayer
 {
     public string NickName = "";
+    /// <summary>The actor number: 1 for the room's first player, then one more for each who enters.</summary>
+    public int ID;
     public override string ToString() => NickName;
 }
 
@@ -31,6 +33,7 @@ public class Room : RoomInfo
 {
     internal bool visible;
     internal PhotonPlayer master;
+    internal int actors;
 }
 
 public class RoomOptions
@@ -192,7 +195,10 @@ public static class PhotonNetwork
     }
 
     /// <summary>The prefab registered under that name, cloned and owned by the local player.</summary>
-    public static GameObject Instantiate(string prefabName, Vector3 position, Quaternion rotation, int group)
+    public static GameObject Instantiate(string prefabName, Vector3 position, Quaternion rotation, int group) =>
+        Instantiate(player, prefabName, position, rotation);
+
+    internal static GameObject Instantiate(PhotonPlayer owner, string prefabName, Vector3 position, Quaternion rotation)
     {
         GameObject prefab = Host.FindPrefab(prefabName);
         if (room == null || prefab == null)
@@ -202,7 +208,7 @@ public static class PhotonNetwork
         }
         return Host.Instantiate(prefab, position, rotation, go =>
         {
-            foreach (var v in go.Tree().SelectMany(g => g.components).OfType<PhotonView>()) v.ownerPlayer = player;
+            foreach (var v in go.Tree().SelectMany(g => g.components).OfType<PhotonView>()) v.ownerPlayer = owner;
         });
     }
 

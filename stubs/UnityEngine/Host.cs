@@ -159,7 +159,7 @@ namespace UnityEngine
         static void Each(string message)
         {
             foreach (var b in Object.FindObjectsOfType<MonoBehaviour>())
-                if (b.enabled && !b.destroyed && b.gameObject.activeInHierarchy) Send(b, message);
+                if (b.enabled && b.started && !b.destroyed && b.gameObject.activeInHierarchy) Send(b, message);
         }
 
         /// <summary>One frame of Time.deltaTime seconds.</summary>
