@@ -19,11 +19,11 @@ public class TronPlayerScript : MonoBehaviour
  
     void Start()
     {
+        view = GetComponent<PhotonView>();
         // Index taken from the owner's actor number, so the nth joiner's cycle gets n-1 on every
         // client; it picks the start corner and wall colour.
-        i = GetComponent<PhotonView>().owner.ID - 1;
+        i = view.owner.ID - 1;
         Debug.Log(i);
-        view = GetComponent<PhotonView>();
     }
 
 
