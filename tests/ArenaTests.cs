@@ -21,7 +21,7 @@ public class ArenaTests : Play
     static GameObject Spawn(string prefab) => PhotonNetwork.Instantiate(prefab, Vector3.zero, Quaternion.identity, 0);
 
     [Fact]
-    public void J15_PvpSlotsStartCircleAndLastAliveWins()
+    public void PvpSlotsStartCircleAndLastAliveWins()
     {
         Enter("mypvp", 1);
         Assert.Equal("Arena_Pvp", Host.Scene);
@@ -56,7 +56,7 @@ public class ArenaTests : Play
     }
 
     [Fact]
-    public void J16_TronCycleTrailAndWallHit()
+    public void TronCycleTrailAndWallHit()
     {
         Enter("mytron", 1);
         Assert.Equal("Tron", Host.Scene);

@@ -10,7 +10,7 @@ public class CombatTests : Play
         PhotonNetwork.Instantiate(prefab, new Vector3(x, y, 0), Quaternion.Euler(0, 0, z), 0).GetComponent<T>();
 
     [Fact]
-    public void J10_WeaponAimsFiresAndBulletsHurt()
+    public void WeaponAimsFiresAndBulletsHurt()
     {
         Solo();
         var w = Me.GetComponentInChildren<WeaponScript>().GetComponent<SpriteRenderer>();
@@ -45,7 +45,7 @@ public class CombatTests : Play
     [InlineData("PlayerSquid", 0, 0, 0, 0, 1, 0)]
     [InlineData("TopHat", 0, 0, 0, 0, 0, 1)]
     [InlineData("Ghost", 0, 1, 3, 1, 1, 1)]
-    public void J11_SpellBySkinOnRightButton(string skin, params int[] n)
+    public void SpellBySkinOnRightButton(string skin, params int[] n)
     {
         Solo();
         Object.Destroy(Me.gameObject);
@@ -70,7 +70,7 @@ public class CombatTests : Play
     }
 
     [Fact]
-    public void J19_DragonEchoesEvery2sInRandomColour()
+    public void DragonEchoesEvery2sInRandomColour()
     {
         Solo();
         Me.Actual_health = 1e6f;

@@ -9,7 +9,7 @@ public class EnemyTests : Play
     static int Drops => Object.FindObjectsOfType<CoinScript>().Length + Object.FindObjectsOfType<HealingPotion>().Length;
 
     [Fact]
-    public void J9_PlayerMovesRefillsManaAndDiesIntoGameOver()
+    public void PlayerMovesRefillsManaAndDiesIntoGameOver()
     {
         Solo();
         PlayerScript p = Me;
@@ -35,7 +35,7 @@ public class EnemyTests : Play
     }
 
     [Fact]
-    public void J9_ArenaDeathPutsPlayerOutAndChecksWinner()
+    public void ArenaDeathPutsPlayerOutAndChecksWinner()
     {
         Do("wait 0.1", "click OnPressButtonMultiplayer", "wait 1.6", "type RoomName pvp", "click OnPressButtonValider",
             "wait 0.2", "click OnPressButtonStart", "wait 0.1");
@@ -66,7 +66,7 @@ public class EnemyTests : Play
     }
 
     [Fact]
-    public void J14_EnemiesChaseHurtShootAndDrop()
+    public void EnemiesChaseHurtShootAndDrop()
     {
         Solo();
         PlayerScript p = Me;

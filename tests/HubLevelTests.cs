@@ -21,7 +21,7 @@ public class HubLevelTests : Play
     }
 
     [Fact]
-    public void J5_ReadyZoneCountsAndStartsLevel1()
+    public void ReadyZoneCountsAndStartsLevel1()
     {
         Lobby();
         Do("join Bob", "wait 0.1");
@@ -41,7 +41,7 @@ public class HubLevelTests : Play
     }
 
     [Fact]
-    public void J6_Level1CountdownWavesBossThenComplete()
+    public void Level1CountdownWavesBossThenComplete()
     {
         Solo();
         GameObject.Find("Language_manager").GetComponent<Language>().lc = 1;

@@ -4,7 +4,7 @@ using Xunit;
 public class HubTests : Play
 {
     [Fact]
-    public void J2_SoloOpensTheHubWithTheLocalPlayer()
+    public void SoloOpensTheHubWithTheLocalPlayer()
     {
         Solo();
         Assert.Equal("Hub", Host.Scene);

@@ -16,7 +16,7 @@ public class LevelTests : Play
     }
 
     [Fact]
-    public void J7_ChestKeyDoorBridgeAndRobotBoss()
+    public void ChestKeyDoorBridgeAndRobotBoss()
     {
         Solo();
         Me.Actual_health = 1e6f;
@@ -52,7 +52,7 @@ public class LevelTests : Play
     }
 
     [Fact]
-    public void J8_DragonBossPhasesAndLevel3End()
+    public void DragonBossPhasesAndLevel3End()
     {
         Solo();
         Me.Actual_health = 1e6f;

@@ -10,7 +10,7 @@ public class LobbyTests : Play
     static string Field(string name) => GameObject.Find(name).GetComponent<InputField>().text;
 
     [Fact]
-    public void J4_LobbyListsRoomsAndValiderCreatesA4PlayerRoom()
+    public void LobbyListsRoomsAndValiderCreatesA4PlayerRoom()
     {
         string name = Field("PlayerName");
         Assert.Matches(@"^Player\d+$", name);

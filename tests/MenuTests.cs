@@ -7,7 +7,7 @@ public class MenuTests : Play
     static bool Shown(string name) => GameObject.Find(name) != null;
 
     [Fact]
-    public void J1_MenuFadesConnectsSwitchesScenesAndShowsArrow()
+    public void MenuFadesConnectsSwitchesScenesAndShowsArrow()
     {
         Do("wait 0.02");
         Assert.True(Shown("TransAnim(Clone)"));
@@ -42,7 +42,7 @@ public class MenuTests : Play
     }
 
     [Fact]
-    public void J3_OptionsRestoredKeptAndApplied()
+    public void OptionsRestoredKeptAndApplied()
     {
         Do("wait 0.1", "click OnPressButtonOptions", "wait 1.6");
         Assert.Equal(0, GameObject.Find("Language").GetComponent<Dropdown>().value);
@@ -67,7 +67,7 @@ public class MenuTests : Play
     [Theory]
     [InlineData(0, "Vous avez perdu", "Vous êtes mort du diabète")]
     [InlineData(1, "You lost", "You died of diabetes")]
-    public void J17_GameOverTextsThenHubAfter5s(int lc, string lost, string diabetes)
+    public void GameOverTextsThenHubAfter5s(int lc, string lost, string diabetes)
     {
         Solo();
         Object.FindObjectOfType<Language>().lc = lc;

@@ -11,7 +11,7 @@ public class PickupTests : Play
     }
 
     [Fact]
-    public void J12_CoinPotionKeyAndDoorSyncingKeys()
+    public void CoinPotionKeyAndDoorSyncingKeys()
     {
         Solo();
         var me = Me;

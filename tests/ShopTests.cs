@@ -13,7 +13,7 @@ public class ShopTests : Play
     static bool Shown(string name) => GameObject.Find(name) != null;
 
     [Fact]
-    public void J13_SkinMerchantShowsPricesAndSwapsSkins()
+    public void SkinMerchantShowsPricesAndSwapsSkins()
     {
         Solo();
         Enter(200);

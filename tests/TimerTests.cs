@@ -4,7 +4,7 @@ using Xunit;
 public class TimerTests : Play
 {
     [Fact]
-    public void J18_CountdownThenBossAppeared()
+    public void CountdownThenBossAppeared()
     {
         Solo();
         var timer = GameObject.Find("Timer").GetComponent<TimerRe>();
