@@ -5,7 +5,7 @@ using UnityEngine.UI;
 using UnityEngine.SceneManagement;
 
 
-//script servant Ã  savoir combien de joueurs peuvent passer le niveau en meme temps
+//script servant à savoir combien de joueurs peuvent passer le niveau en meme temps
 
 public class Hub : MonoBehaviour
 {
@@ -14,7 +14,7 @@ public class Hub : MonoBehaviour
     private bool port = true;
     public GameObject PlayerPrefab;
     public Text txtReady;
-    int i = 0;
+    int ready = 0;
     public bool Once = true;
     public bool level1 = false;
     public bool level2 = false;
@@ -35,7 +35,7 @@ public class Hub : MonoBehaviour
 
     public Text timerText;
 
-    private bool hasSpwan = false;
+    private bool hasSpawned = false;
 
     public bool BossLv2 = false;
 
@@ -74,7 +74,7 @@ public class Hub : MonoBehaviour
         p.GetComponentInChildren<Camera>().enabled = true;
         p.GetComponentInChildren<WeaponScript>().enabled = true;
 
-        if (InHub == true) { txtReady.text = "[" + i + "/" + PhotonNetwork.room.PlayerCount + "]"; }
+        if (InHub == true) { txtReady.text = "[" + ready + "/" + PhotonNetwork.room.PlayerCount + "]"; }
 
 
 
@@ -102,19 +102,19 @@ public class Hub : MonoBehaviour
 
         }
 
-        if (hasSpwan == true)
+        if (hasSpawned == true)
         {
-            GameObject[] Boss = GameObject.FindGameObjectsWithTag("BossLv1");
-            GameObject[] Zombies = GameObject.FindGameObjectsWithTag("Zombie");
+            GameObject[] bosses = GameObject.FindGameObjectsWithTag("BossLv1");
+            GameObject[] zombies = GameObject.FindGameObjectsWithTag("Zombie");
             // Level 1 ends once the boss has spawned and no BossLv1 or Zombie remains; port makes
             // this happen once.
-            if (Boss.Length == 0 && Zombies.Length == 0 && port == true)
+            if (bosses.Length == 0 && zombies.Length == 0 && port == true)
             {
-                GameObject[] lol = GameObject.FindGameObjectsWithTag("Squid");
-                foreach (GameObject Sq in lol)
+                GameObject[] squids = GameObject.FindGameObjectsWithTag("Squid");
+                foreach (GameObject squid in squids)
                 {
                     // Leftover squids are killed by setting their health to 0.
-                    Sq.GetComponent<SquidIA>().health = 0;
+                    squid.GetComponent<SquidIA>().health = 0;
                 }
                 txtReady.text = "Level 1 complete";
 
@@ -135,9 +135,9 @@ public class Hub : MonoBehaviour
 
         if (BossLv2 == true)
         {
-            GameObject[] Boss2 = GameObject.FindGameObjectsWithTag("BossLv2");
+            GameObject[] bosses = GameObject.FindGameObjectsWithTag("BossLv2");
             // Once keeps the level 2 end from repeating each step.
-            if (Boss2.Length == 0 && Once == true)
+            if (bosses.Length == 0 && Once == true)
             {
                 txtReady.text = "Level 2 complete";
 
@@ -156,31 +156,29 @@ public class Hub : MonoBehaviour
 
         if (BossLv3 == true)
         {
-            GameObject[] Boss3 = GameObject.FindGameObjectsWithTag("BossLv3");
+            GameObject[] bosses = GameObject.FindGameObjectsWithTag("BossLv3");
             // Nothing latches this check, so while the level 3 boss is gone the bombom RPC is sent
             // again every physics step.
-            if (Boss3.Length == 0)
+            if (bosses.Length == 0)
             {
                 txtReady.text = "Level 3 complete";
 
                 // Only one player object carries the RPC; sent to all, one call is enough.
-                GameObject P = GameObject.FindGameObjectWithTag("Player");
+                GameObject player = GameObject.FindGameObjectWithTag("Player");
 
 
-                P.GetComponent<PlayerScript>().view.RPC("bombom", PhotonTargets.All, null);
+                player.GetComponent<PlayerScript>().view.RPC("bombom", PhotonTargets.All, null);
 
 
             }
         }
 
         // Music volume follows the manager's Mintensity each step, so slider changes apply live.
-        GameObject obj = GameObject.Find("Language_manager");
-        Language script2 = obj.GetComponent<Language>();
-        float k = script2.Mintensity;
-        Audiohub.volume = k;
-        Audiolv1.volume = k;
-        Audiolv2.volume = k;
-        Audiolv3.volume = k;
+        float volume = GameObject.Find("Language_manager").GetComponent<Language>().Mintensity;
+        Audiohub.volume = volume;
+        Audiolv1.volume = volume;
+        Audiolv2.volume = volume;
+        Audiolv3.volume = volume;
 
 
     }
@@ -188,18 +186,18 @@ public class Hub : MonoBehaviour
 
 
     /// <summary>
-    /// i counts the players inside the ready zone; other colliders are ignored.
+    /// ready counts the players inside the ready zone; other colliders are ignored.
     /// </summary>
     void OnTriggerEnter2D(Collider2D collider)
     {
         if (collider.tag != "Player") { return; }
-        i++;
+        ready++;
         if (InHub == true)
         {
-            txtReady.text = "[" + i + "/" + PhotonNetwork.room.PlayerCount + "]";
+            txtReady.text = "[" + ready + "/" + PhotonNetwork.room.PlayerCount + "]";
             // Starts when the count equals the room size exactly; a count above it does not start
             // the level.
-            if (i == PhotonNetwork.room.PlayerCount)
+            if (ready == PhotonNetwork.room.PlayerCount)
             {
                 StartLevel1();
             }
@@ -209,10 +207,10 @@ public class Hub : MonoBehaviour
     void OnTriggerExit2D(Collider2D collider)
     {
         if (collider.tag != "Player") { return; }
-        i--;
+        ready--;
         if (InHub == true)
         {
-            txtReady.text = "[" + i + "/" + PhotonNetwork.room.PlayerCount + "]";
+            txtReady.text = "[" + ready + "/" + PhotonNetwork.room.PlayerCount + "]";
         }
 
     }
@@ -222,17 +220,17 @@ public class Hub : MonoBehaviour
     /// </summary>
     void OnPhotonPlayerDisconnected()
     {
-        if (InHub == true) { txtReady.text = "[" + i + "/" + PhotonNetwork.room.PlayerCount + "]"; }
+        if (InHub == true) { txtReady.text = "[" + ready + "/" + PhotonNetwork.room.PlayerCount + "]"; }
     }
 
     void OnPhotonPlayerConnected(PhotonPlayer Player)
     {
-        if (InHub == true) { txtReady.text = "[" + i + "/" + PhotonNetwork.room.PlayerCount + "]"; }
+        if (InHub == true) { txtReady.text = "[" + ready + "/" + PhotonNetwork.room.PlayerCount + "]"; }
     }
 
     void OnPhotonPlayerDisconnected(PhotonPlayer otherPlayer)
     {
-        if (InHub == true) { txtReady.text = "[" + i + "/" + PhotonNetwork.room.PlayerCount + "]"; }
+        if (InHub == true) { txtReady.text = "[" + ready + "/" + PhotonNetwork.room.PlayerCount + "]"; }
     }
 
 
@@ -269,11 +267,9 @@ public class Hub : MonoBehaviour
     IEnumerator Timer()
     {
         currentTime = 60f;
-        GameObject obj = GameObject.Find("Language_manager");
-        Language script = obj.GetComponent<Language>();
-        int i = script.lc;
-        if (i == 0) { txtReady.text = "Survis\n1:00"; }
-        if (i == 1) { txtReady.text = "Survive\n1:00"; }
+        int lc = GameObject.Find("Language_manager").GetComponent<Language>().lc;
+        if (lc == 0) { txtReady.text = "Survis\n1:00"; }
+        if (lc == 1) { txtReady.text = "Survive\n1:00"; }
         GameObject[] players = GameObject.FindGameObjectsWithTag("Player");
 
         foreach (GameObject p in players)
@@ -303,13 +299,9 @@ public class Hub : MonoBehaviour
                 p.GetComponent<PlayerScript>().view.RPC("UpdateTime", PhotonTargets.Others, currentTime);
             }
 
-            minutes = ((int)currentTime / 60).ToString();
-            seconds = ((int)currentTime % 60).ToString();
-            GameObject obj1 = GameObject.Find("Language_manager");
-            Language script1 = obj1.GetComponent<Language>();
-            int i1 = script1.lc;
-            if (i1 == 0) { txtReady.text = "Survis\n" + minutes + ":" + seconds; }
-            if (i1 == 1) { txtReady.text = "Survive\n" + minutes + ":" + seconds; }
+            lc = GameObject.Find("Language_manager").GetComponent<Language>().lc;
+            if (lc == 0) { txtReady.text = "Survis\n" + minutes + ":" + seconds; }
+            if (lc == 1) { txtReady.text = "Survive\n" + minutes + ":" + seconds; }
 
             // From 30 s upward a wave of 3 every 5 s; below 30, waves of 5.
             if (currentTime >= 30 && currentTime % 5 == 0)
@@ -336,7 +328,7 @@ public class Hub : MonoBehaviour
             GameObject boss = PhotonNetwork.Instantiate("poulpe", new Vector3(-27, 195, 0), Quaternion.identity, 0);
             boss.GetComponent<Boss>().enabled = true;
 
-            hasSpwan = true;
+            hasSpawned = true;
         }
     }
     public void Level1_completed()
