@@ -6,7 +6,7 @@ using Photon;
 public class CoinScript : MonoBehaviour
 {
     private PhotonView view;
-    PlayerScript Player;
+    PlayerScript player;
     bool follow = false;
 
     // Use this for initialization
@@ -21,7 +21,7 @@ public class CoinScript : MonoBehaviour
     {
         if (follow == true)
         {
-            transform.position = Vector2.MoveTowards(transform.position, Player.GetComponent<Transform>().position, 20 * Time.deltaTime);
+            transform.position = Vector2.MoveTowards(transform.position, player.GetComponent<Transform>().position, 20 * Time.deltaTime);
         }
     }
 
@@ -45,15 +45,14 @@ public class CoinScript : MonoBehaviour
             // the player.
             GetComponent<CircleCollider2D>().enabled = false;
             follow = true;
-            PlayerScript P = other.GetComponent<PlayerScript>();
-            Player = P;
+            player = other.GetComponent<PlayerScript>();
             // With a delta of 2 * deltaTime this moves the coin only a fraction of a unit; Update
             // does the real following at 20 units per second.
-            transform.position = Vector2.MoveTowards(transform.position, P.GetComponent<Transform>().position, 2 * Time.deltaTime);
+            transform.position = Vector2.MoveTowards(transform.position, player.GetComponent<Transform>().position, 2 * Time.deltaTime);
             // Only the owning client adds gold, so 20 is credited once per pickup rather than once
             // per client.
-            if (P.GetComponent<PhotonView>().isMine) { P.gold_amount += 20; }
-            P.UpdateGold();
+            if (player.GetComponent<PhotonView>().isMine) { player.gold_amount += 20; }
+            player.UpdateGold();
             // The 0.4 s delay lets the coin visibly reach the player before it is removed
             // everywhere.
             StartCoroutine("Mort");

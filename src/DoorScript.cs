@@ -24,12 +24,12 @@ public class DoorScript : MonoBehaviour
 
 	void OnCollisionEnter2D(Collision2D other)
 	{
-		PlayerScript L = other.collider.GetComponent<PlayerScript>();
+		PlayerScript player = other.collider.GetComponent<PlayerScript>();
 		// Collected before the key check, so the search runs on every collision.
 		GameObject[] players = GameObject.FindGameObjectsWithTag("Player");
 
 		// Only a player holding a key opens the door; other collisions are ignored.
-		if (L != null && L.key == true)
+		if (player != null && player.key == true)
 		{
 			view.RPC("Destroy", PhotonTargets.All, null);
 

@@ -32,22 +32,21 @@ public class HealingPotion : MonoBehaviour
             follow = true;
             // Disabled at once so the potion cannot trigger a second heal while it follows.
             GetComponent<BoxCollider2D>().enabled = false;
-            PlayerScript P = other.GetComponent<PlayerScript>();
-            player = P;
-            transform.position = Vector2.MoveTowards(transform.position, P.GetComponent<Transform>().position, 2 * Time.deltaTime);
+            player = other.GetComponent<PlayerScript>();
+            transform.position = Vector2.MoveTowards(transform.position, player.GetComponent<Transform>().position, 2 * Time.deltaTime);
             // Only the owning client changes health, so the heal applies once.
-            if (P.GetComponent<PhotonView>().isMine)
+            if (player.GetComponent<PhotonView>().isMine)
             {
                 // Heals 20 but caps at Max_health, e.g. 90/100 becomes 100, not 110.
-                if (P.Actual_health >= P.Max_health - 20)
+                if (player.Actual_health >= player.Max_health - 20)
                 {
-                    P.Actual_health = P.Max_health;
+                    player.Actual_health = player.Max_health;
                 }
                 else
                 {
-                    P.Actual_health += 20;
+                    player.Actual_health += 20;
                 }
-                P.Life_bar(P.Max_health, P.Actual_health);
+                player.Life_bar(player.Max_health, player.Actual_health);
             }
             StartCoroutine("Mort");
         }

@@ -24,13 +24,13 @@ public class KeyScript : MonoBehaviour
     {
         if (other.tag == "Player")
         {
-            PlayerScript P = other.GetComponent<PlayerScript>();
+            PlayerScript player = other.GetComponent<PlayerScript>();
             // The key flag and icon are set on whichever client sees the trigger, not only the
             // owner.
-            P.key = true;
-            P.uiclé.GetComponent<Image>().sprite = sp;
-            P.uiclé.GetComponent<Image>().color = Color.white;
-            P.uiclé.GetComponent<Image>().preserveAspect = true;
+            player.key = true;
+            player.uiclé.GetComponent<Image>().sprite = sp;
+            player.uiclé.GetComponent<Image>().color = Color.white;
+            player.uiclé.GetComponent<Image>().preserveAspect = true;
             // Network destroy works only for the owner or master; other clients still set the key
             // locally.
             PhotonNetwork.Destroy(this.gameObject);
