@@ -180,9 +180,8 @@ public class BulletScript : MonoBehaviour
   {
     foreach (GameObject who in GameObject.FindGameObjectsWithTag("Player"))
     {
-      PlayerScript health = who.GetComponent<PlayerScript>();
-      PhotonView view = health.GetComponent<PhotonView>();
-      health.Life_bar(health.Max_health, health.Actual_health);
+      PlayerScript player = who.GetComponent<PlayerScript>();
+      player.Life_bar(player.Max_health, player.Actual_health);
     }
   }
 }

@@ -24,12 +24,12 @@ public class LaserScript : MonoBehaviour
     {
         if (other.tag == "Player")
         {
-            PlayerScript player1 = other.GetComponent<PlayerScript>();
+            PlayerScript victim = other.GetComponent<PlayerScript>();
             // Compares views so the caster is never hit by their own laser.
-            if (player.view != player1.view)
+            if (player.view != victim.view)
             {
-                player1.Actual_health -= 20;
-                player1.Life_bar(player1.Max_health, player1.Actual_health);
+                victim.Actual_health -= 20;
+                victim.Life_bar(victim.Max_health, victim.Actual_health);
             }
         }
         if (other.tag == "Zombie")

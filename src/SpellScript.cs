@@ -44,7 +44,7 @@ public class SpellScript : MonoBehaviour {
         spell_sound.volume = language.Sintensity;
         // Matched against full ToString() text such as "Helihat (UnityEngine.AnimatorController)";
         // renaming a controller asset silently disables its spell.
-        string name = current_skin.runtimeAnimatorController.ToString();
+        string skin = current_skin.runtimeAnimatorController.ToString();
         Vector3 mousePos = Input.mousePosition;
         // ScreenToWorldPoint needs a depth; 20 units in front of the camera gives the cursor's
         // world point on the play plane.
@@ -57,7 +57,7 @@ public class SpellScript : MonoBehaviour {
         if (view.isMine) {
          // GetMouseButton is true every frame the button is held, so a held button recasts each
          // frame while mana lasts.
-         if (name == "PersoDeBase (UnityEngine.AnimatorController)" && Input.GetMouseButton(1) && player.fillmana > 0.6f && view.isMine) {
+         if (skin == "PersoDeBase (UnityEngine.AnimatorController)" && Input.GetMouseButton(1) && player.fillmana > 0.6f && view.isMine) {
             player.fillmana -= 0.6f;
             currentspell = fireball;
             Vector3 pos = transform.position;
@@ -82,7 +82,7 @@ public class SpellScript : MonoBehaviour {
             spell_sound.PlayOneShot(bouledefeu_sound);
            } 
           
-           if (name == "Helihat (UnityEngine.AnimatorController)" && Input.GetMouseButton(1) && player.fillmana > 0.6f && view.isMine) {
+           if (skin == "Helihat (UnityEngine.AnimatorController)" && Input.GetMouseButton(1) && player.fillmana > 0.6f && view.isMine) {
              player.fillmana -= 0.6f;
              currentspell = tondeuse;
              Vector3 pos = this.transform.position;
@@ -95,7 +95,7 @@ public class SpellScript : MonoBehaviour {
              spell_sound.PlayOneShot(helice_sound);
            }
 
-          if (name == "PlayerShip (UnityEngine.AnimatorController)" && Input.GetMouseButton(1) && player.fillmana > 0.6f && view.isMine) {
+          if (skin == "PlayerShip (UnityEngine.AnimatorController)" && Input.GetMouseButton(1) && player.fillmana > 0.6f && view.isMine) {
              player.fillmana -= 0.6f;
              currentspell = tornade;
              Vector3 pos = this.transform.position;   
@@ -120,7 +120,7 @@ public class SpellScript : MonoBehaviour {
                 spell_sound.PlayOneShot(tornade_sound);
              }
 
-            if (name == "PlayerOneEye (UnityEngine.AnimatorController)" && Input.GetMouseButton(1) && player.fillmana > 0.6f && view.isMine) {
+            if (skin == "PlayerOneEye (UnityEngine.AnimatorController)" && Input.GetMouseButton(1) && player.fillmana > 0.6f && view.isMine) {
              player.fillmana -= 0.6f;
              currentspell = laser;
              Vector3 pos = this.transform.position;
@@ -132,7 +132,7 @@ public class SpellScript : MonoBehaviour {
 
              }
 
-            if (name == "PlayerSquid (UnityEngine.AnimatorController)" && Input.GetMouseButton(1) && player.fillmana > 0.6f && view.isMine) {
+            if (skin == "PlayerSquid (UnityEngine.AnimatorController)" && Input.GetMouseButton(1) && player.fillmana > 0.6f && view.isMine) {
              player.fillmana -= 0.6f;
              currentspell = velkoz;
              Vector3 pos = this.transform.position;
@@ -141,7 +141,7 @@ public class SpellScript : MonoBehaviour {
               }
 
 
-             if (name == "PlayerTopHat (UnityEngine.AnimatorController)" && Input.GetMouseButton(1) && player.fillmana > 0.6f && view.isMine) {
+             if (skin == "PlayerTopHat (UnityEngine.AnimatorController)" && Input.GetMouseButton(1) && player.fillmana > 0.6f && view.isMine) {
              player.fillmana -= 0.6f;
              currentspell = boorang;
              Vector3 pos = this.transform.position;
@@ -159,7 +159,7 @@ public class SpellScript : MonoBehaviour {
 
 
              // Casts every other skin's spell at once; only the velkoz step costs 0.6.
-             if (name == "PlayerGhost (UnityEngine.AnimatorController)" && Input.GetMouseButton(1) && player.fillmana > 0.6f) {
+             if (skin == "PlayerGhost (UnityEngine.AnimatorController)" && Input.GetMouseButton(1) && player.fillmana > 0.6f) {
 
              currentspell = tondeuse;
              Vector3 pos = this.transform.position;

@@ -38,11 +38,11 @@ public class VelkozScript : MonoBehaviour  {
         zombie.health -= 30;
 
          Vector3 pos = this.transform.position;
-         Quaternion angle = this.transform.rotation;
+         Quaternion rotation = this.transform.rotation;
          // Splits into bullets at +90 and -90 degrees of the flight direction, on the owner only.
          if (view.isMine) {
-         GameObject go = PhotonNetwork.Instantiate(bullet.name, pos, Quaternion.Euler(0, 0, angle.eulerAngles.z + 90), 0);
-         GameObject go2 = PhotonNetwork.Instantiate(bullet.name, pos, Quaternion.Euler(0, 0, angle.eulerAngles.z - 90), 0);
+         PhotonNetwork.Instantiate(bullet.name, pos, Quaternion.Euler(0, 0, rotation.eulerAngles.z + 90), 0);
+         PhotonNetwork.Instantiate(bullet.name, pos, Quaternion.Euler(0, 0, rotation.eulerAngles.z - 90), 0);
          }
          StartCoroutine("Prock");
         }
@@ -58,8 +58,8 @@ public class VelkozScript : MonoBehaviour  {
             Vector3 pos = this.transform.position;
             float angle = this.transform.rotation.eulerAngles.z;
             if (view.isMine) {
-            GameObject go = PhotonNetwork.Instantiate(bullet.name, pos, Quaternion.Euler(0, 0, angle + 90), 0);
-            GameObject go2 = PhotonNetwork.Instantiate(bullet.name, pos, Quaternion.Euler(0, 0, angle - 90), 0);
+            PhotonNetwork.Instantiate(bullet.name, pos, Quaternion.Euler(0, 0, angle + 90), 0);
+            PhotonNetwork.Instantiate(bullet.name, pos, Quaternion.Euler(0, 0, angle - 90), 0);
             }
             view.RPC("Destroy", PhotonTargets.All);
         }

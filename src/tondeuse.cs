@@ -26,17 +26,17 @@ public class tondeuse : MonoBehaviour {
 
     void OnTriggerEnter2D(Collider2D other) {
         if (other.tag == "Player") {
-            PlayerScript player1 = other.GetComponent<PlayerScript>();
+            PlayerScript victim = other.GetComponent<PlayerScript>();
             // Compares PhotonViews so the caster is never hit by their own rotor.
-            if (player.view != player1.view) {
-                player1.Actual_health -= 30;
-                player1.Life_bar(player1.Max_health, player1.Actual_health);
+            if (player.view != victim.view) {
+                victim.Actual_health -= 30;
+                victim.Life_bar(victim.Max_health, victim.Actual_health);
             }
 
         }
         if (other.tag == "Zombie") {
             ZombieScript zombie = other.GetComponent<ZombieScript>();
-            other.gameObject.GetComponent<ZombieScript>().health -= 15;
+            zombie.health -= 15;
 
         }
 
