@@ -9,7 +9,7 @@ public class ChestScript : MonoBehaviour
     private Transform transform;
     float x;
     float y;
-    private bool oppened = false;
+    private bool opened = false;
     private PhotonView view;
 
     private Animator anim;
@@ -33,7 +33,7 @@ public class ChestScript : MonoBehaviour
 
     void OnTriggerEnter2D(Collider2D other)
     {
-        if (oppened == false)
+        if (opened == false)
         {
 
             if (other.tag == "Player")
@@ -43,7 +43,7 @@ public class ChestScript : MonoBehaviour
                 // Only the master drops the loot, so it appears once for the room.
                 if (PhotonNetwork.isMasterClient) { StartCoroutine("SpawnObjectCorotine"); }
                 StartCoroutine("DestroyCorotine");
-                oppened = true;
+                opened = true;
             }
         }
 
@@ -56,17 +56,17 @@ public class ChestScript : MonoBehaviour
     {
         yield return new WaitForSeconds(0.5f);
         // Integer Random.Range excludes the max, so offsets run -5 to 4 units.
-        int i = Random.Range(-5, 5);
-        int p = Random.Range(-5, 5);
-        PhotonNetwork.Instantiate("Key", new Vector3(x + i, y + p, 0), Quaternion.identity, 0);
-        i = Random.Range(-5, 5);
-        p = Random.Range(-5, 5);
-        PhotonNetwork.Instantiate("HealingPotion", new Vector3(x + i, y + p, 0), Quaternion.identity, 0);
+        int dx = Random.Range(-5, 5);
+        int dy = Random.Range(-5, 5);
+        PhotonNetwork.Instantiate("Key", new Vector3(x + dx, y + dy, 0), Quaternion.identity, 0);
+        dx = Random.Range(-5, 5);
+        dy = Random.Range(-5, 5);
+        PhotonNetwork.Instantiate("HealingPotion", new Vector3(x + dx, y + dy, 0), Quaternion.identity, 0);
         for (int m = 0; m < 3; m++)
         {
-            i = Random.Range(-5, 5);
-            p = Random.Range(-5, 5);
-            PhotonNetwork.Instantiate("Coin", new Vector3(x + i, y + p, 0), Quaternion.identity, 0);
+            dx = Random.Range(-5, 5);
+            dy = Random.Range(-5, 5);
+            PhotonNetwork.Instantiate("Coin", new Vector3(x + dx, y + dy, 0), Quaternion.identity, 0);
         }
     }
     IEnumerator DestroyCorotine()

@@ -2,9 +2,9 @@ using UnityEngine;
 
 public class EchoEffect : MonoBehaviour
 {
-    float start = 2f;
+    float startTimeBtwSpawns = 2f;
     public GameObject echo;
-    float timebtspawn;
+    float timeBtwSpawns;
 
     // Use this for initialization
     void Start()
@@ -15,18 +15,18 @@ public class EchoEffect : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // Spawns an echo copy every 2 seconds; the first frame spawns at once because timebtspawn
+        // Spawns an echo copy every 2 seconds; the first frame spawns at once because timeBtwSpawns
         // starts at 0.
-        if (timebtspawn <= 0)
+        if (timeBtwSpawns <= 0)
         {
-            GameObject instance = (GameObject)Instantiate(echo, transform.position, Quaternion.identity);
-            timebtspawn = start;
+            Instantiate(echo, transform.position, Quaternion.identity);
+            timeBtwSpawns = startTimeBtwSpawns;
 
         }
 
         else
         {
-            timebtspawn -= Time.deltaTime;
+            timeBtwSpawns -= Time.deltaTime;
         }
 
     }

@@ -6,7 +6,7 @@ public class Empty5Sec : MonoBehaviour
 {
 	void Start()
 	{
-		StartCoroutine(Destruction());
+		StartCoroutine(WaitThenRestart());
 	}
 
 	// Update is called once per frame
@@ -15,7 +15,7 @@ public class Empty5Sec : MonoBehaviour
 
 	}
 
-	IEnumerator Destruction()
+	IEnumerator WaitThenRestart()
 	{
 		yield return new WaitForSeconds(5);
 		RestartGame();
@@ -26,10 +26,10 @@ public class Empty5Sec : MonoBehaviour
 	{
 		// Only the master loads the scene; other clients follow through automaticallySyncScene.
 		if (PhotonNetwork.isMasterClient)
-			StartCoroutine(ReloaSceneCor());
+			StartCoroutine(ReloadSceneCor());
 	}
 
-	IEnumerator ReloaSceneCor()
+	IEnumerator ReloadSceneCor()
     {
 		yield return null;
 		// Pausing the message queue keeps network messages from reaching the old scene while the

@@ -11,14 +11,13 @@ public class FixLanggue : MonoBehaviour
 	{
 		// Settings live on a manager object that outlives scenes; this copies them back into this
 		// scene's menu widgets.
-		GameObject obj = GameObject.Find("Language_manager");
-		Language script = obj.GetComponent<Language>();
-		int i = script.lc;
-		float k = script.Mintensity;
-		float j = script.Sintensity;
+		Language language = GameObject.Find("Language_manager").GetComponent<Language>();
+		int lc = language.lc;
+		float musicIntensity = language.Mintensity;
+		float effectIntensity = language.Sintensity;
 
 		// Any language code other than 0 shows as option 1.
-		if (i == 0)
+		if (lc == 0)
 		{
 			GameObject.Find("Language").GetComponent<Dropdown>().value = 0;
 		}
@@ -28,8 +27,8 @@ public class FixLanggue : MonoBehaviour
 
 		}
 		// Music and effect sliders are restored from the stored intensities.
-		GameObject.Find("SliderMusic").GetComponent<Slider>().value = k;
-		GameObject.Find("SliderSoundEffect").GetComponent<Slider>().value = j;
+		GameObject.Find("SliderMusic").GetComponent<Slider>().value = musicIntensity;
+		GameObject.Find("SliderSoundEffect").GetComponent<Slider>().value = effectIntensity;
 
 	}
 

@@ -7,7 +7,7 @@ public class FlecheAnimation : MonoBehaviour
 {
 	public Sprite[] images;
 
-	int i = 0;
+	int frame = 0;
 
 	private Image image;
 
@@ -22,7 +22,7 @@ public class FlecheAnimation : MonoBehaviour
 	void Update()
 	{
 		// Needs at least one sprite in images, or indexing fails.
-		image.sprite = images[i];
+		image.sprite = images[frame];
 	}
 
 	/// <summary>
@@ -32,13 +32,13 @@ public class FlecheAnimation : MonoBehaviour
 	IEnumerator AnimatorMyselft()
 	{
 		yield return new WaitForSeconds(0.1f);
-		if (i < images.Length - 1)
+		if (frame < images.Length - 1)
 		{
-			i++;
+			frame++;
 		}
 		else
 		{
-			i = 0;
+			frame = 0;
 		}
 		StartCoroutine("AnimatorMyselft");
 	}

@@ -12,7 +12,7 @@ public class SquidIA : MonoBehaviour
     public float stoppingDistance;
     public float retreatDistance;
     public int health;
-    private bool Drop;
+    private bool dropped;
     private bool dead;
     private PhotonView view;
     private Transform target;
@@ -73,7 +73,7 @@ public class SquidIA : MonoBehaviour
     IEnumerator Mort()
     {
         yield return new WaitForSeconds(1);
-        if (!Drop) {
+        if (!dropped) {
             // Random.Range with ints excludes the upper bound, so i is 0 or 1: even odds of a coin
             // or a potion.
             int i = Random.Range(0, 2);
@@ -88,12 +88,11 @@ public class SquidIA : MonoBehaviour
                 PhotonNetwork.Instantiate("HealingPotion", GetComponent<Transform>().position, Quaternion.identity, 0);
             }
         }
-        Drop = true;
+        dropped = true;
         if (view.isMine)
         {
             PhotonNetwork.Destroy(gameObject);
         }
-        PlayerScript TargetPlayerScript = target.GetComponent<PlayerScript>();
 
     }
 

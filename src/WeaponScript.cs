@@ -36,17 +36,17 @@ public class WeaponScript : MonoBehaviour {
             float AngleRad = Mathf.Atan2(objectPos.y - transform.position.y, objectPos.x - transform.position.x);
             float angle = (180 / Mathf.PI) * AngleRad;
             // Local offsets mirrored in x so the weapon sits on the side the player is aiming at.
-            Vector3 flip = new Vector3(0.0417f, 0.1277f, 0);
-            Vector3 flip1 = new Vector3(-0.0417f, 0.1277f, 0);
+            Vector3 rightOffset = new Vector3(0.0417f, 0.1277f, 0);
+            Vector3 leftOffset = new Vector3(-0.0417f, 0.1277f, 0);
             // Aiming left (beyond ±90 degrees) flips the sprite vertically so it is not drawn
             // upside down.
             if (angle < 90 && angle > -90) {
                 GetComponent<SpriteRenderer>().flipY = false;
                 transform.rotation = Quaternion.Euler(0, 0, angle);
-                transform.localPosition = flip;
+                transform.localPosition = rightOffset;
             } else {
                 GetComponent<SpriteRenderer>().flipY = true;
-                transform.localPosition = flip1;
+                transform.localPosition = leftOffset;
                 transform.rotation = Quaternion.Euler(0, 0, angle);
             }
 

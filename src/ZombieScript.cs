@@ -8,7 +8,7 @@ public class ZombieScript : MonoBehaviour
 {
     public float speed = 3f;
     public int health = 30;
-    private bool Drop;
+    private bool dropped;
     private bool dead;
     private PhotonView view;
 
@@ -62,7 +62,7 @@ public class ZombieScript : MonoBehaviour
     {
         dead = true;
         // Several clients may each send the RPC; the drop happens once, on the master.
-        if (!Drop && PhotonNetwork.isMasterClient)
+        if (!dropped && PhotonNetwork.isMasterClient)
         {
             // Integer Range excludes the max: even odds of a coin or a potion.
             if (Random.Range(0, 2) == 0)
@@ -74,7 +74,7 @@ public class ZombieScript : MonoBehaviour
                 PhotonNetwork.Instantiate("HealingPotion", transform.position, Quaternion.identity, 0);
             }
         }
-        Drop = true;
+        dropped = true;
         if (view.isMine)
         {
             PhotonNetwork.Destroy(view);
