@@ -52,14 +52,12 @@ public class BossLv3 : MonoBehaviour
   IEnumerator Phase1()
   {
     yield return new WaitForSeconds(1f);
-    Vector3 pos = transform.position;
     // Random.Range with int arguments excludes the maximum, so pattern is 0, 1 or 2, matching the
     // three branches.
     int pattern = Random.Range(0, 3);
     if (pattern == 0)
     {
-      // transform.position is read for each shot, so volleys follow the boss while it moves; pos
-      // is not used.
+      // transform.position is read for each shot, so volleys follow the boss while it moves.
       view.RPC("Shoot", PhotonTargets.All, transform.position, Quaternion.Euler(0, 0, -100));
       view.RPC("Shoot", PhotonTargets.All, transform.position, Quaternion.Euler(0, 0, -80));
       view.RPC("Shoot", PhotonTargets.All, transform.position, Quaternion.Euler(0, 0, -110));

@@ -49,8 +49,8 @@ public class PortalScript : MonoBehaviour
                 if (BossLv2)
                 {
                     GameObject.Find("HubManager").GetComponent<Hub>().BossLv2 = true;
-                    GameObject SpawnBoss = PhotonNetwork.Instantiate("RobotBossLv2", new Vector3(380.8f, 239.2f, 0f), Quaternion.identity, 0);
-                    SpawnBoss.GetComponent<Bosslv2>().enabled = true;
+                    GameObject spawnBossLv2 = PhotonNetwork.Instantiate("RobotBossLv2", new Vector3(380.8f, 239.2f, 0f), Quaternion.identity, 0);
+                    spawnBossLv2.GetComponent<Bosslv2>().enabled = true;
 
                     //synchronisation de la barre de vie
                     GameObject[] players2 = GameObject.FindGameObjectsWithTag("Player");

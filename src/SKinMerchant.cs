@@ -48,15 +48,15 @@ public class SKinMerchant : MonoBehaviour
         }
     }
 
-    private void OnTriggerStay2D(Collider2D colllider)
+    private void OnTriggerStay2D(Collider2D collider)
     {
         // Assumes every collider reaching this trigger has a PlayerScript. Only the local player's
         // own copy opens the menu.
-        if (colllider.gameObject.GetComponent<PlayerScript>().view.isMine)
+        if (collider.gameObject.GetComponent<PlayerScript>().view.isMine)
         {
             if (Input.GetKey(KeyCode.E))
             {
-                player = colllider.gameObject;
+                player = collider.gameObject;
             
                 txtE.SetActive(false);
                 MenuSkin.SetActive(true);
@@ -127,11 +127,11 @@ public class SKinMerchant : MonoBehaviour
         }
     }
 
-    private void OnTriggerExit2D(Collider2D colllider)
+    private void OnTriggerExit2D(Collider2D collider)
     {
-        if (colllider.gameObject.GetComponent<PlayerScript>().view.isMine)
+        if (collider.gameObject.GetComponent<PlayerScript>().view.isMine)
         {
-            player = colllider.gameObject;
+            player = collider.gameObject;
 
             txtE.SetActive(false);
             MenuSkin.SetActive(false);
@@ -142,11 +142,11 @@ public class SKinMerchant : MonoBehaviour
     /// Caches the local player's animator, gold and skins on entry. The buy buttons rely on these
     /// values, so they only work after an entry.
     /// </summary>
-    private void OnTriggerEnter2D(Collider2D colllider)
+    private void OnTriggerEnter2D(Collider2D collider)
     {
-        if (colllider.gameObject.GetComponent<PlayerScript>().view.isMine)
+        if (collider.gameObject.GetComponent<PlayerScript>().view.isMine)
         {
-            player = colllider.gameObject;
+            player = collider.gameObject;
             player_animator = player.GetComponent<Animator>();
             txtE.SetActive(true);
             gold = player.GetComponent<PlayerScript>().gold_amount;

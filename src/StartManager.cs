@@ -51,13 +51,13 @@ public class StartManager : MonoBehaviour
     IEnumerator WIN()
     {
         yield return new WaitForSeconds(2);
-        GameObject[] which = GameObject.FindGameObjectsWithTag("Player");
-        if (which.Length <= 1)
+        GameObject[] players = GameObject.FindGameObjectsWithTag("Player");
+        if (players.Length <= 1)
         {
             string player_name = "";
-            if (which.Length == 1)
+            if (players.Length == 1)
             {
-                player_name = which[0].GetPhotonView().owner.NickName;
+                player_name = players[0].GetPhotonView().owner.NickName;
             }
             panelWin.enabled = true;
             Leave.SetActive(true);

@@ -105,24 +105,24 @@ public class StartManagerPvp : MonoBehaviour
     IEnumerator WIN()
     {
         yield return new WaitForSeconds(2);
-        GameObject[] which = GameObject.FindGameObjectsWithTag("Player");
+        GameObject[] players = GameObject.FindGameObjectsWithTag("Player");
         {
-            int cur = 0;
+            int alive = 0;
             string player_name = "";
-            foreach (GameObject player in which)
+            foreach (GameObject player in players)
             {
                 if (player.GetComponent<PlayerScript>().is_alive == true)
                 {
-                    cur++;
+                    alive++;
                     // With several alive this keeps the last name found, but the panel only
                     // appears when at most one is alive.
                     player_name = player.GetPhotonView().owner.NickName;
                 }
 
             }
-            // When cur is 0, player_name stays empty and shows as "Nobody" or "personne n'a
+            // When alive is 0, player_name stays empty and shows as "Nobody" or "personne n'a
             // gagné".
-            if (cur <= 1)
+            if (alive <= 1)
             {
                 
                 

@@ -28,30 +28,30 @@ public class StartPlayer : MonoBehaviour
     {
         GameObject.Find("Panel").SetActive(false);
 
-        GameObject[] player = GameObject.FindGameObjectsWithTag("Player");
+        GameObject[] players = GameObject.FindGameObjectsWithTag("Player");
         Object.FindObjectOfType<DamageCircle>().enabled = true;
-        foreach (GameObject player2 in player)
+        foreach (GameObject player in players)
         {
-            player2.GetComponent<PlayerScript>().enabled = true;
-            player2.GetComponentInChildren<WeaponScript>().enabled = true;
-            player2.GetComponent<PlayerScript>().br = true;
-            int i = player2.GetComponent<StartPlayer>().i;
+            player.GetComponent<PlayerScript>().enabled = true;
+            player.GetComponentInChildren<WeaponScript>().enabled = true;
+            player.GetComponent<PlayerScript>().br = true;
+            int i = player.GetComponent<StartPlayer>().i;
             // Slots 0 to 3 map to four corners; any other value leaves the player where it stands.
             if (i == 0)/*spawn du joueur*/
             {
-                player2.GetComponent<Transform>().transform.position = new Vector3(-30f, -36f, 0f);
+                player.GetComponent<Transform>().transform.position = new Vector3(-30f, -36f, 0f);
             }
             if (i == 1)
             {
-                player2.GetComponent<Transform>().transform.position = new Vector3(35f, -35f, 0f);
+                player.GetComponent<Transform>().transform.position = new Vector3(35f, -35f, 0f);
             }
             if (i == 2)
             {
-                player2.GetComponent<Transform>().transform.position = new Vector3(35f, 35f, 0f);
+                player.GetComponent<Transform>().transform.position = new Vector3(35f, 35f, 0f);
             }
             if (i == 3)
             {
-                player2.GetComponent<Transform>().transform.position = new Vector3(-30f, 35f, 0f);
+                player.GetComponent<Transform>().transform.position = new Vector3(-30f, 35f, 0f);
             }
         }
 

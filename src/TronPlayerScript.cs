@@ -95,27 +95,27 @@ public class TronPlayerScript : MonoBehaviour
         // Hides the lobby panel and places each player at the start position for their index;
         // indices above 3 keep their position.
         GameObject.Find("Panel").SetActive(false);
-        foreach (GameObject Player in GameObject.FindGameObjectsWithTag("Player"))
+        foreach (GameObject player in GameObject.FindGameObjectsWithTag("Player"))
         {
             // Trail starts one second after the game begins so players leave the start area before
             // walls appear.
-            Player.GetComponent<TronPlayerScript>().StartCoroutine("StartWall");
-            int i = Player.GetComponent<TronPlayerScript>().i;
+            player.GetComponent<TronPlayerScript>().StartCoroutine("StartWall");
+            int i = player.GetComponent<TronPlayerScript>().i;
             if(i == 0)
             {
-                Player.GetComponent<Transform>().transform.position = new Vector3(-48, -30, 0);
+                player.GetComponent<Transform>().transform.position = new Vector3(-48, -30, 0);
             }
             if (i == 1)
             {
-                Player.GetComponent<Transform>().transform.position = new Vector3(-22, -30, 0);
+                player.GetComponent<Transform>().transform.position = new Vector3(-22, -30, 0);
             }
             if (i == 2)
             {
-                Player.GetComponent<Transform>().transform.position = new Vector3(-40, -8, 0);
+                player.GetComponent<Transform>().transform.position = new Vector3(-40, -8, 0);
             }
             if (i == 3)
             {
-                Player.GetComponent<Transform>().transform.position = new Vector3(-22, -8, 0);
+                player.GetComponent<Transform>().transform.position = new Vector3(-22, -8, 0);
             }
         }
     }
@@ -133,28 +133,28 @@ public class TronPlayerScript : MonoBehaviour
         Destroy(this);
     }
     [PunRPC]
-    public void SpawnWall(Vector3 pos, Quaternion quaternion, int  z)
+    public void SpawnWall(Vector3 pos, Quaternion rotation, int index)
     {
         
         // Plain Instantiate on each client, so every client owns its own local copy of the trail.
-        GameObject GO = Instantiate(tron, pos, quaternion);
+        GameObject wall = Instantiate(tron, pos, rotation);
         // Colour follows the owner's index: 0 blue, 1 red, 2 green, 3 black; other values keep the
         // prefab colour.
-        if (z == 0)
+        if (index == 0)
         {
-            GO.GetComponent<SpriteRenderer>().color = Color.blue;
+            wall.GetComponent<SpriteRenderer>().color = Color.blue;
         }
-        if (z == 1)
+        if (index == 1)
         {
-            GO.GetComponent<SpriteRenderer>().color = Color.red;
+            wall.GetComponent<SpriteRenderer>().color = Color.red;
         }
-        if (z == 2)
+        if (index == 2)
         {
-            GO.GetComponent<SpriteRenderer>().color = Color.green;
+            wall.GetComponent<SpriteRenderer>().color = Color.green;
         }
-        if (z == 3)
+        if (index == 3)
         {
-            GO.GetComponent<SpriteRenderer>().color = Color.black;
+            wall.GetComponent<SpriteRenderer>().color = Color.black;
         }
 
     }
