@@ -6,7 +6,6 @@ using Photon;
 
 public class ChestScript : MonoBehaviour
 {
-    private Transform transform;
     float x;
     float y;
     private bool opened = false;
@@ -17,7 +16,6 @@ public class ChestScript : MonoBehaviour
 
     void Start()
     {
-        transform = GetComponent<Transform>();
         x = transform.position.x;
         y = transform.position.y;
         view = GetComponent<PhotonView>();

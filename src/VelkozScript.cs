@@ -8,7 +8,6 @@ using UnityEngine;
 /// </summary>
 public class VelkozScript : MonoBehaviour  {
     private PhotonView view;
-    private Camera cam;
     public GameObject bullet;
     public PlayerScript lanceur;
 
